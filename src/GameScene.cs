@@ -47,7 +47,7 @@ public class GameScene : Scene {
 		Calbevia.Instance.OnCloseFunc = null;
 		Calbevia.Instance.OnUserNotFoundErrorFunc = null;
 
-		MenuManager.instance.showResourcePanel(showCoin: false);
+		MenuManager.instance.showResourcePanel(false);
 
 		jsfWinningConditions.onGameOverFunc = GameState.instance.gameScene.endGame;
 

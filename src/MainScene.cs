@@ -319,7 +319,7 @@ public class MainScene : Scene
 	{
 		MenuManager.instance.blockerHideAll(true, true);
 		// The blocker raised above is lowered in onfinishShowVideoAd.
-		VideoAdManager.Instance.PlayVideoAd(string.Empty, finishedCB:new VideoAdManager.AfterVideoAdViewedDelegate(this.onfinishShowVideoAd));
+		VideoAdManager.Instance.PlayVideoAd(string.Empty, null, new VideoAdManager.AfterVideoAdViewedDelegate(this.onfinishShowVideoAd));
 	}
 
 	public void onGoogleButtonClick()
@@ -366,7 +366,7 @@ public class MainScene : Scene
 		// finishes.
 		GameState.instance.me.setFirstLoginVideoGachaShownToday();
 		MenuManager.instance.blockerHideAll(true, true);
-		VideoAdManager.Instance.PlayVideoAd(string.Empty, finishedCB:new VideoAdManager.AfterVideoAdViewedDelegate(this.finishShowVideoAdToGetGacha));
+		VideoAdManager.Instance.PlayVideoAd(string.Empty, null, new VideoAdManager.AfterVideoAdViewedDelegate(this.finishShowVideoAdToGetGacha));
 	}
 	private void finishShowVideoAdToGetGacha()
 	{
@@ -507,7 +507,7 @@ public class MainScene : Scene
 	}
 
 	public void showCalbeviaUI () {
-		MenuManager.instance.calbeviaRewardMenu.closeMenu();
+		MenuManager.instance.calbeviaRewardMenu.closeMenu("MenuHideAnimation");
 		// Calbevia gets the blocker with false as the second argument, unlike the other blocker
 		// calls here.
 		MenuManager.instance.blockerHideAll(true, false);

@@ -38,9 +38,9 @@ public class SushiToMouthScript : MonoBehaviour {
 		yield return new WaitForSeconds (speedOfTransition);
 		placeHolderTarget.gameObject.transform.FindChild ("Damage").transform.GetComponent<DamageScript> ().checkForFlyingSushi ();
 		placeHolderTarget.gameObject.transform.FindChild ("Damage").transform.GetComponent<DamageScript> ().custMinusHealth (scoreForThisPiece);
-		if(placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<CCommon>().pendingDamage > 0)
+		if(placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage > 0)
 		{
-			placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<CCommon>().pendingDamage -= 1;
+			placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage -= 1;
 		}
 		Destroy (gameObject);
 	}
@@ -54,9 +54,9 @@ public class SushiToMouthScript : MonoBehaviour {
 		placeHolderTarget.gameObject.transform.FindChild ("Damage").transform.GetComponent<DamageScript> ().checkForFlyingSushi ();
 
 		placeHolderTarget.gameObject.transform.FindChild ("Damage").transform.GetComponent<DamageScript> ().custMinusHealth (scoreForThisPiece);
-		if(placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<CCommon>().pendingDamage > 0)
+		if(placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage > 0)
 		{
-			placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<CCommon>().pendingDamage -= 1;
+			placeHolderTarget.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage -= 1;
 		}
 		Destroy (gameObject);
 	}

@@ -1,0 +1,140 @@
+/*
+ * The host's part of the start: what the engine's player would do around the game's two levels.
+ * It reads the player's commands, steps the engine stand-in and prints the screen as plain text
+ * (the renderer's stand-in).
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Host
+{
+	/// <summary>Reads the settings, registers the game's level, builds the preloader level and lets it load.</summary>
+	public static void Start()
+	{
+		Engine.Reset();
+		string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		NetworkManager.AppUrl = string.IsNullOrEmpty(url) ? "http://127.0.0.1:5080/api/" : url;
+		string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+		if (!string.IsNullOrEmpty(seed))
+			UnityEngine.Random.InitState(int.Parse(seed));
+		Engine.RegisterLevel("SushiSmash", Level.Build);
+		Level.BuildPreloader();
+		Wait(3f);
+	}
+
+	/// <summary>Runs one command line and returns the screen after it, or null for quit.</summary>
+	public static string Do(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return Screen();
+		string arg = line.Trim().Substring(words[0].Length).Trim();
+		switch (words[0])
+		{
+		case "tap":
+			Tap(arg);
+			break;
+		case "swipe":
+			Swipe(words.Skip(1));
+			break;
+		case "key":
+			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+			break;
+		case "wait":
+			Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+			return Screen();
+		case "screen":
+			return Screen();
+		case "quit":
+			return null;
+		default:
+			Console.WriteLine("unknown command: " + words[0]);
+			return Screen();
+		}
+		Wait(1f);
+		return Screen();
+	}
+
+	/// <summary>Lets game time pass, and waits for the replies of outstanding requests.</summary>
+	public static void Wait(float seconds)
+	{
+		Engine.Run(seconds);
+		Stopwatch watch = Stopwatch.StartNew();
+		while (Engine.Pending > 0 && watch.Elapsed.TotalSeconds < 60)
+		{
+			System.Threading.Thread.Sleep(5);
+			Engine.Step(1f / 30f);
+		}
+		Engine.Run(0.5f);
+	}
+
+	/// <summary>Taps the topmost active button of that name, as a finger would.</summary>
+	public static void Tap(string name)
+	{
+		Button button = Engine.AllObjects().Where(o => o.activeInHierarchy && o.name == name)
+			.Select(o => o.GetComponent<Button>()).LastOrDefault(b => b != null);
+		if (button == null)
+			Console.WriteLine("no button " + name);
+		else if (button.interactable)
+			button.onClick.Invoke();
+	}
+
+	static void Swipe(IEnumerable<string> cells)
+	{
+		List<JSFBoard> chain = new List<JSFBoard>();
+		foreach (string cell in cells)
+		{
+			string[] xy = cell.Split(',');
+			chain.Add(JSFUtils.gm.board[int.Parse(xy[0]), int.Parse(xy[1])]);
+		}
+		JSFUtils.gm.swipe(chain);
+	}
+
+	/// <summary>The scene, the open menus, and every text and button shown on them.</summary>
+	public static string Screen()
+	{
+		GameState game = GameState.instance;
+		MenuManager menus = MenuManager.instance;
+		List<Menu> open = Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<Menu>() != null)
+			.Select(o => o.GetComponent<Menu>()).ToList();
+		StringBuilder screen = new StringBuilder();
+		screen.Append("scene: ").Append(game != null && game.currentScene != null ? game.currentScene.sceneName : "-");
+		screen.Append(" | menus: ").AppendLine(string.Join(" > ", open.Select(m => m.name)));
+		if (game != null && game.currentScene != null)
+		{
+			Print(game.currentScene.scenePanel, 0, screen);
+			Print(game.currentScene.uiPanel, 0, screen);
+		}
+		if (menus != null)
+		{
+			Print(menus.coinPanel.gameObject, -1, screen);
+			Print(menus.diamondPanel.gameObject, -1, screen);
+			Print(menus.energyPanel.gameObject, -1, screen);
+			Print(menus.blocker.gameObject, -1, screen);
+		}
+		foreach (Menu menu in open)
+			Print(menu.gameObject, -1, screen);
+		return screen.ToString();
+	}
+
+	static void Print(GameObject obj, int depth, StringBuilder screen)
+	{
+		if (obj == null || !obj.activeInHierarchy)
+			return;
+		Text text = obj.GetComponent<Text>();
+		Button button = obj.GetComponent<Button>();
+		if (depth < 0)
+			screen.AppendLine(obj.name + ":");
+		else if (button != null)
+			screen.Append(' ', depth * 2).Append('[').Append(obj.name).Append(']').AppendLine(button.interactable ? "" : " (off)");
+		else if (text != null && !string.IsNullOrEmpty(text.text))
+			screen.Append(' ', depth * 2).Append(obj.name).Append(": ").AppendLine(text.text);
+		for (int i = 0; i < obj.transform.childCount; i++)
+			Print(obj.transform.GetChild(i).gameObject, Math.Max(depth, 0) + 1, screen);
+	}
+}

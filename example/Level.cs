@@ -1,0 +1,222 @@
+/*
+ * The host's stand-in for the game's two level files: it creates the level's objects and sets
+ * their inspector fields, the animator states and the buttons' click handlers, as the engine
+ * would when it loads them.
+ */
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Level
+{
+	public static void BuildPreloader()
+	{
+		GameObject preloader = new GameObject("Preloader");
+		preloader.AddComponent<Preloader>().progressBar = Child(preloader, "ProgressBar");
+	}
+
+	/// <summary>The level "SushiSmash": the whole game.</summary>
+	public static void Build()
+	{
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GameObject canvas = new GameObject("Canvas");
+
+		StartSplashScene start = Scene<StartSplashScene>(canvas, "StartScene");
+		start.splashSceneAnimator = start.scenePanel.AddComponent<Animator>();
+		start.splashSceneAnimator.AddState("ShowSplash", 1f, "activate");
+		start.splashSceneAnimator.AddState("HideSplash", 1.5f);
+		AnimationCurves curves = start.scenePanel.AddComponent<AnimationCurves>();
+		Fill(start, start.uiPanel, "playButton=onStartSplashPlayClicked");
+		start.titleImage.AddComponent<RawImage>();
+		curves.objects = new[] { start.titleImage, start.playButton.gameObject, start.dataTransferButton.gameObject, start.versionText.gameObject };
+
+		MainScene main = Scene<MainScene>(canvas, "MainScene");
+		main.rankingMenu = Add<RankingMenu>(main.uiPanel, "Ranking");
+		Fill(main.rankingMenu);
+		main.rankingMenu.rankingPanelPrefab = Fill(Add<RankingPanel>(main.rankingMenu.rankingPanelContainer.gameObject, "RankingPanel"));
+		Fill(main, main.uiPanel);
+
+		GameScene game = Scene<GameScene>(canvas, "GameScene");
+		GameObject pieces = BuildBoard(game, prefabs);
+		game.comboPopUp = Fill(Add<ComboPopUp>(game.uiPanel, "ComboPopUp"));
+		game.chainPopUp = Fill(Add<ChainPopUp>(game.uiPanel, "ChainPopUp"));
+		Fill(game, game.uiPanel);
+
+		GameObject menuPanel = Child(canvas, "MenuPanel");
+		MenuManager menus = new GameObject("MenuManager").AddComponent<MenuManager>();
+		menus.menuPanel = menuPanel.transform;
+		foreach (FieldInfo field in typeof(MenuManager).GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(Transform)))
+		{
+			Component part = Add(menuPanel, field.FieldType.Name, field.FieldType);
+			field.SetValue(menus, part);
+			if (part is Menu)
+			{
+				Animator animator = part.gameObject.AddComponent<Animator>();
+				animator.AddState("MenuHideAnimation", 0.25f, "onMenuClosed");
+			}
+			Fill(part);
+		}
+		menus.showResourcePanel(false);
+		menus.loadingMenu.gameObject.AddComponent<RawImage>();
+		Animator loading = menus.loadingMenu.GetComponent<Animator>();
+		loading.AddState("LoadingShow", 1.5f, "onAnimationEnded");
+		loading.defaultState = "LoadingShow";
+		MessageMenu inbox = menus.messageMenu;
+		inbox.messagePanelPrefab = Fill(Add<MessagePanel>(prefabs, "MessagePanel")).gameObject;
+		PlayMenu play = menus.playMenu;
+		play.abilityButtons = Enum.GetValues(typeof(AbilityConfigId)).Cast<AbilityConfigId>().Where(id => id != AbilityConfigId.None)
+			.Select(id => AbilityButton(play.gameObject, id)).ToArray();
+
+		GameState state = new GameObject("GameState").AddComponent<GameState>();
+		state.startSplashScene = start;
+		state.mainScene = main;
+		state.gameScene = game;
+		new GameObject("AudioManager").AddComponent<AudioManager>();
+		new GameObject("VideoAdManager").AddComponent<VideoAdManager>();
+		new GameObject("IAPManager").AddComponent<IAPManager>();
+		new GameObject("RankingManager").AddComponent<RankingManager>();
+		new GameObject("LocalizationManager").AddComponent<LocalizationManager>();
+		new GameObject("Calbevia").AddComponent<Calbevia>();
+		TutorialManager tutorial = new GameObject("TutorialManager").AddComponent<TutorialManager>();
+		tutorial.pieceManagerRef = pieces;
+		tutorial.tPList = new System.Collections.Generic.List<TutorialPage>();
+	}
+
+	/// <summary>The game board: the seats, the match-3 manager and its piece definitions.</summary>
+	static GameObject BuildBoard(GameScene game, GameObject prefabs)
+	{
+		GameObject manager = Child(game.scenePanel, "GPSManager");
+		game.gamePlaySceneManager = manager.AddComponent<GamePlaySceneManager>();
+		Fill(game.gamePlaySceneManager);
+		game.gamePlaySceneManager.chainBox.AddComponent<Animator>().AddState("ComboBox 1", 0.5f);
+		GameObject seats = Child(manager, "Seats");
+		GameObject board = Child(seats, "GameManagerPanel");
+		board.AddComponent<JSFGameManager>();
+		game.jsfWinningConditions = board.AddComponent<JSFWinningConditions>();
+		GameObject pieces = Child(board, "PiecesManager");
+		pieces.AddComponent<JSFVerticalPiece>();
+		pieces.AddComponent<JSFHorizontalPiece>();
+		pieces.AddComponent<JSFBombPiece>();
+		pieces.AddComponent<JSFRainbowPiece>();
+		pieces.AddComponent<JSFSpecialFive>();
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject seat = Child(seats, "cPlaceHolder" + i);
+			seat.tag = "cPlaceHolder" + i;
+			seat.transform.localPosition = new Vector3(i * 2 - 3, 6, 0);
+			targetScript target = seat.AddComponent<targetScript>();
+			target.inGameManager = manager;
+			target.jsfGameManager = board;
+			Child(seat, "Damage").AddComponent<DamageScript>();
+			Child(seat, "mouthPos").AddComponent<SpriteRenderer>();
+			Child(seat, "targetImg");
+			target.dialogueBox = Child(seat, "Dialogue");
+			Text line = Add<Text>(target.dialogueBox, "Text");
+			line.gameObject.AddComponent<RandomizeDialogue>();
+			Button press = seat.AddComponent<Button>();
+			press.onClick.AddPersistentListener(target, "onCustomerPress");
+		}
+		return pieces;
+	}
+
+	static T Scene<T>(GameObject canvas, string name) where T : Scene
+	{
+		GameObject root = Child(canvas, name);
+		T scene = root.AddComponent<T>();
+		scene.uiPanel = Child(root, "UI");
+		scene.scenePanel = Child(root, "Panel");
+		return scene;
+	}
+
+	static AbilityButton AbilityButton(GameObject menu, AbilityConfigId id)
+	{
+		AbilityButton ability = Fill(Add<AbilityButton>(menu, id.ToString()));
+		ability.abilityConfigId = id;
+		ability.gameObject.AddComponent<Button>().onClick.AddPersistentListener(ability, "onClick");
+		return ability;
+	}
+
+	static readonly Regex handler = new Regex("^on(\\w+?)(Button)?Click(ed)?$|^\\w+Btn$");
+
+	/// <summary>
+	/// Fills a component's empty inspector fields as its level file would: a child object named
+	/// after each UI field (under parent, default the component's own object), a button for each
+	/// click handler (named after the field it is for, else after the handler), with the button's
+	/// text under it, and blank art for textures and sprites. "field=handler" pairs name the
+	/// handlers whose button field does not follow the naming.
+	/// </summary>
+	public static T Fill<T>(T part, GameObject parent = null, params string[] buttons) where T : Component
+	{
+		parent = parent ?? part.gameObject;
+		Type type = part.GetType();
+		foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+		{
+			Match match = handler.Match(method.Name);
+			if (method.GetParameters().Length > 0 || method.ReturnType != typeof(void) || !match.Success)
+				continue;
+			string pair = buttons.FirstOrDefault(b => b.EndsWith("=" + method.Name));
+			string name = pair != null ? pair.Split('=')[0] : match.Groups[1].Success && match.Groups[1].Length > 0 ? char.ToLower(match.Groups[1].Value[0]) + match.Groups[1].Value.Substring(1) + "Button" : method.Name;
+			FieldInfo field = type.GetField(name);
+			GameObject obj = field == null ? null : field.GetValue(part) as GameObject ?? (field.GetValue(part) as Component)?.gameObject;
+			obj = obj ?? Child(parent, name);
+			Button button = obj.GetComponent<Button>() ?? obj.AddComponent<Button>();
+			button.onClick.AddPersistentListener(part, method.Name);
+			if (field != null)
+				field.SetValue(part, field.FieldType == typeof(GameObject) ? (object)obj : button);
+		}
+		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (field.GetValue(part) != null && !(field.GetValue(part) is UnityEngine.Object o && o == null))
+				continue;
+			Type kind = field.FieldType;
+			if (kind == typeof(Texture) || kind == typeof(Sprite))
+				field.SetValue(part, kind == typeof(Sprite) ? (object)Resources.Load<Sprite>(field.Name) : Resources.Load<Texture>(field.Name));
+			else if (kind == typeof(GameObject))
+				field.SetValue(part, Child(parent, field.Name));
+			else if (kind == typeof(Transform))
+				field.SetValue(part, Child(parent, field.Name).transform);
+			else if (kind == typeof(Text) || kind == typeof(Button) || kind == typeof(RawImage) || kind == typeof(Image) || kind == typeof(Toggle) || kind == typeof(ScrollRect))
+			{
+				Transform owner = field.Name.EndsWith("ButtonText") ? parent.transform.Find(field.Name.Substring(0, field.Name.Length - 4)) : null;
+				field.SetValue(part, Add(owner != null ? owner.gameObject : parent, field.Name, kind));
+			}
+		}
+		return part;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform);
+		return child;
+	}
+
+	static T Add<T>(GameObject parent, string name) where T : Component
+	{
+		return (T)Add(parent, name, typeof(T));
+	}
+
+	static Component Add(GameObject parent, string name, Type type)
+	{
+		return Child(parent, name).AddComponent(type);
+	}
+}
+
+/// <summary>
+/// What an animation clip's curves do to objects: the splash's show animation switches on the
+/// title and its buttons when it ends.
+/// </summary>
+public class AnimationCurves : MonoBehaviour
+{
+	public GameObject[] objects;
+
+	void activate()
+	{
+		foreach (GameObject obj in objects)
+			obj.SetActive(true);
+	}
+}

@@ -1,0 +1,7 @@
+public class AchievementConfig
+{
+	public AchievementRequireKey requireKey;
+	public int requireValue;
+	public string achievementKey;
+	public int gcoinAmount;
+}

@@ -1,0 +1,7 @@
+public class AnnouncementConfig
+{
+	public string id;
+	public string title;
+	public string message;
+	public string imageUrl;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ChainPopUp : MonoBehaviour
+{
+	public void updateLocale()
+	{
+	}
+}

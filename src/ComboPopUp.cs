@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ComboPopUp : MonoBehaviour
+{
+	public void updateLocale()
+	{
+	}
+}

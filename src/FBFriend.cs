@@ -1,0 +1,6 @@
+public class FBFriend
+{
+	public string id;
+	public string name;
+	public string pictureURL;
+}

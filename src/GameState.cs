@@ -1,0 +1,422 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using GoogleMobileAds.Api;
+using SimpleJSON;
+
+/*
+ * The start of the game: loads the player's data, initialises the menus, scenes and tutorial,
+ * starts the SDKs and switches scenes. It also regenerates energy and handles the back key.
+ */
+public class GameState : MonoBehaviour
+{
+	public const int ENERGY_REGEN = 300;
+
+	public enum RetrieveVersionEnum { NotRetrieved, Retrieving, Retrieved }
+
+	public delegate void OnFacebookLoginSuccess();
+	public delegate void OnSushiLoginSuccessCB();
+	public delegate void OnLoadServerData();
+	public delegate void OnBannerAdLoaded();
+
+	private static GameState _instance;
+	public static GameState instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = GameObject.FindObjectOfType<GameState>();
+				if (_instance != null)
+					DontDestroyOnLoad(_instance.gameObject);
+			}
+			return _instance;
+		}
+	}
+
+	public StartSplashScene startSplashScene;
+	public MainScene mainScene;
+	public GameScene gameScene;
+	public string bannerAdUnitId;
+	public string interstitialAdUnitId;
+
+	[HideInInspector] public Scene currentScene;
+	[HideInInspector] public Scene previousScene;
+
+	public PlayerData me;
+	public bool askForLanguage;
+	public bool askedToOverwriteData;
+
+	public FacebookState fbState = FacebookState.NotInitialized;
+	public bool isInitializingCalbevia;
+	public Dictionary<string, FBFriend> installedFriends = new Dictionary<string, FBFriend>();
+	public Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+	public OnSushiLoginSuccessCB onSushiLoginSuccessCBFunc;
+	public OnLoadServerData onLoadServerDataFunc;
+	public OnBannerAdLoaded onBannerAdLoadedFunc;
+
+	public BannerView bannerView;
+	public bool isBannerAdLoaded;
+	private InterstitialAd interstitialAd;
+	public bool isShowInterstitialWhenGameEnds;
+	public bool hasRequestedToShowVideoGacha;
+
+	public bool showRankingEndedError;
+	public bool isShownAnnouncement;
+	public List<AnnouncementConfig> announcementConfigs = new List<AnnouncementConfig>();
+	public bool retrievedGameExitBannerData;
+	public bool retrievingGameExitBannerData;
+	public RetrieveVersionEnum retrieveVersionEnum = RetrieveVersionEnum.NotRetrieved;
+
+	public int lastCoinsGained;
+	private int lastTickTimestamp;
+
+	public int nextEnergyRegenTimestamp
+	{
+		get { return me.nextEnergyRegenTimestamp; }
+	}
+
+	void Awake()
+	{
+		if (_instance == null)
+		{
+			_instance = this;
+			DontDestroyOnLoad(this);
+		}
+	}
+
+	void Start()
+	{
+		me = PlayerData.load();
+		askForLanguage = !me.hasSelectedLocale;
+
+		LocalizationManager.instance.init();
+		MenuManager.instance.init();
+		startSplashScene.init();
+		mainScene.init();
+		gameScene.init();
+		TutorialManager.instance.init();
+		updateLocale();
+
+		VideoAdManager.Instance.Init();
+
+		fbState = FacebookState.IsInitializing;
+		FB.Init(onFacebookInitialized);
+
+		isInitializingCalbevia = true;
+		Calbevia.Instance.OnLoginFunc = onCalbeviaLogin;
+		Calbevia.Instance.Init(onCalbeviaInitialized);
+
+		doGoToScene(startSplashScene);
+	}
+
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			if (MenuManager.instance.getIsShowingMenu())
+			{
+				MenuManager.instance.closeHighestMenu();
+			}
+			else
+			{
+				MenuManager.instance.showConfirmExit();
+			}
+		}
+
+		// one energy every ENERGY_REGEN seconds; while full the countdown stays at a whole period
+		int now = GameUtil.currentTimestamp();
+		while (me.energy < me.energyCapacity && now >= me.nextEnergyRegenTimestamp)
+		{
+			me.setEnergy(me.energy + 1);
+			me.nextEnergyRegenTimestamp += ENERGY_REGEN;
+		}
+		if (me.energy >= me.energyCapacity)
+		{
+			me.nextEnergyRegenTimestamp = now + ENERGY_REGEN;
+		}
+
+		if (now != lastTickTimestamp)
+		{
+			lastTickTimestamp = now;
+			MenuManager.instance.energyPanel.updateEnergyAmountDisplay();
+			MenuManager.instance.energyPanel.updateEnergyTickDisplay(me.nextEnergyRegenTimestamp - now);
+		}
+	}
+
+	// Facebook and Calbevia each report here when initialised; the start scene's first
+	// onSceneReady waits for both, and MainScene.onSceneReady checks them itself.
+	private void onSdkInitialized()
+	{
+		if (!isInitializingCalbevia && fbState != FacebookState.IsInitializing && currentScene == startSplashScene)
+		{
+			startSplashScene.onSceneReady();
+		}
+		if (onLoadServerDataFunc != null)
+		{
+			onLoadServerDataFunc();
+		}
+	}
+
+	private void onFacebookInitialized()
+	{
+		if (FB.IsLoggedIn)
+		{
+			me.portalId = FB.UserId;
+			fbState = FacebookState.LoadedFbData;
+		}
+		else
+		{
+			fbState = FacebookState.Initialized;
+		}
+		onSdkInitialized();
+	}
+
+	private void onCalbeviaInitialized()
+	{
+		isInitializingCalbevia = false;
+		onSdkInitialized();
+	}
+
+	private void onCalbeviaLogin(string accessToken)
+	{
+		me.calbeviaAccessToken = accessToken;
+		saveDataToServer();
+		if (onSushiLoginSuccessCBFunc != null)
+		{
+			onSushiLoginSuccessCBFunc();
+		}
+	}
+
+	public void onCalbeviaUserNotFound()
+	{
+		MenuManager.instance.errorMenu.showMenu(ErrorMsgType.CalbeviaUserNotFound);
+	}
+
+	public void goToScene(Scene scene)
+	{
+		MenuManager.instance.loadingMenu.showMenu(scene);
+	}
+
+	public void doGoToScene(Scene scene)
+	{
+		if (currentScene != null)
+		{
+			currentScene.endScene();
+		}
+		previousScene = currentScene;
+		currentScene = scene;
+		scene.startScene();
+	}
+
+	public void updateLocale()
+	{
+		MenuManager.instance.updateLocale();
+		startSplashScene.updateLocale();
+		mainScene.updateLocale();
+		gameScene.updateLocale();
+		foreach (TutorialPage page in TutorialManager.instance.tPList)
+		{
+			page.updateLocale();
+		}
+	}
+
+	public void saveDataToServer(SaveType type = SaveType.Normal, bool send = false)
+	{
+		me.save();
+		if (send && !string.IsNullOrEmpty(me.portalId)) { }
+	}
+
+	public void saveDataToServer(int type, bool send)
+	{
+		saveDataToServer((SaveType)type, send);
+	}
+
+	public void overwriteLocalData()
+	{
+	}
+
+	public void overwriteServerData()
+	{
+	}
+
+	public void retrieveDataFromServer(NetworkErrorRes onError)
+	{
+	}
+
+	public void onRetrieveDataError()
+	{
+		MenuManager.instance.blockerHideAll(false, true);
+		MenuManager.instance.errorMenu.showMenu(ErrorMsgType.ConnectionTimeout);
+	}
+
+	public void retrieveMessages()
+	{
+	}
+
+	public void onNoInternet()
+	{
+		MenuManager.instance.errorMenu.showMenu(ErrorMsgType.ConnectionTimeout);
+	}
+
+	public void checkInternetConnection(NetworkErrorRes onConnected, object p2, object p3, NetworkErrorRes onNoInternet)
+	{
+		if (Application.internetReachability != NetworkReachability.NotReachable)
+		{
+			onConnected();
+		}
+		else
+		{
+			onNoInternet();
+		}
+	}
+
+	public void RetrieveVersionData()
+	{
+	}
+
+	public void CheckShowAskUpdateMenu()
+	{
+	}
+
+	public void initGameExitBannerData()
+	{
+	}
+
+	public void checkShowAnnouncement()
+	{
+	}
+
+	// Facebook
+
+	public void loginToFacebook(OnFacebookLoginSuccess onSuccess)
+	{
+		FB.Login((bool success) => {
+			if (success)
+			{
+				me.portalId = FB.UserId;
+				fbState = FacebookState.LoadedFbData;
+				saveDataToServer();
+				retrieveFBFriendsCB();
+				if (onSuccess != null)
+				{
+					onSuccess();
+				}
+			}
+			else
+			{
+				MenuManager.instance.blockerHideAll(false, true);
+				MenuManager.instance.errorMenu.showMenu(ErrorMsgType.FacebookError);
+			}
+		});
+	}
+
+	public void retrieveFBFriendsCB()
+	{
+		FB.API("/me/friends", (string res) => {
+			JSONNode json = JSON.Parse(res);
+			installedFriends.Clear();
+			foreach (JSONNode node in json["data"].Children)
+			{
+				FBFriend friend = new FBFriend();
+				friend.id = node["id"].Value;
+				friend.name = node["name"].Value;
+				friend.pictureURL = node["picture"].Value;
+				installedFriends[friend.id] = friend;
+			}
+		});
+	}
+
+	// Ads
+
+	public bool eligibleToShowAd()
+	{
+		return !me.hasRemovedAds && !TutorialManager.instance.tutorialActive;
+	}
+
+	public bool eligibleToShowRemoveAdsMenu()
+	{
+		return !me.hasRemovedAds && !me.hasShownRemoveAdsMenu && me.playCount >= 3;
+	}
+
+	public void requestAndShowBannerAd()
+	{
+		if (bannerView == null)
+		{
+			bannerView = new BannerView(bannerAdUnitId);
+			bannerView.OnAdLoaded = onBannerLoaded;
+			bannerView.LoadAd();
+		}
+		else if (isBannerAdLoaded && onBannerAdLoadedFunc != null)
+		{
+			onBannerAdLoadedFunc();
+		}
+	}
+
+	private void onBannerLoaded()
+	{
+		isBannerAdLoaded = true;
+		if (onBannerAdLoadedFunc != null)
+		{
+			onBannerAdLoadedFunc();
+		}
+	}
+
+	public void showBannerAd(bool isShow)
+	{
+		if (bannerView == null || !isBannerAdLoaded)
+		{
+			return;
+		}
+		if (isShow)
+		{
+			bannerView.Show();
+		}
+		else
+		{
+			bannerView.Hide();
+		}
+	}
+
+	public void requestInterstitialAd()
+	{
+		if (interstitialAd != null)
+		{
+			interstitialAd.Destroy();
+		}
+		interstitialAd = new InterstitialAd(interstitialAdUnitId);
+		interstitialAd.LoadAd();
+	}
+
+	public void ShowInterstitialAd()
+	{
+		if (interstitialAd != null && interstitialAd.IsLoaded())
+		{
+			interstitialAd.Show();
+		}
+	}
+
+	// Textures: local ones from Resources, remote ones downloaded once and kept in textures.
+	// There is no image decoder, so a download becomes a placeholder named after its address.
+	public void getTexture(RawImage target, string path, bool isLocal)
+	{
+		if (isLocal)
+		{
+			target.texture = Resources.Load<Texture>(path);
+		}
+		else if (textures.ContainsKey(path))
+		{
+			target.texture = textures[path];
+		}
+		else
+		{
+			NetworkManager.callHttpGet(path, (string res) => {
+				Texture2D tex = new Texture2D(1, 1, TextureFormat.RGB24, false);
+				tex.name = path;
+				textures[path] = tex;
+				target.texture = tex;
+			});
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public class IAPConfig
+{
+	public string itemId;
+	public int diamondValue;
+}

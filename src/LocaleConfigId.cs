@@ -1,0 +1,11 @@
+public enum LocaleConfigId
+{
+	English,
+	ChineseSimplified,
+	ChineseTraditional,
+	Japanese,
+	Spanish,
+	Indonesian,
+	Korean,
+	Thai
+}

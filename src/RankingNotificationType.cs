@@ -1,0 +1,5 @@
+public enum RankingNotificationType
+{
+	RankingDropped,
+	RankingIncreased
+}

@@ -1,0 +1,5 @@
+public enum SaveType
+{
+	Normal = 0,
+	Transaction = 1
+}

@@ -1,0 +1,6 @@
+public enum ThanksEnum
+{
+	ReceiveDiamonds,
+	GiveRatingDiamonds,
+	GiveFeedbackDiamonds
+}

@@ -1,0 +1,64 @@
+// Stand-in for the partner platform's SDK (a sign-in service with its own window). The host acts as
+// the person in that window through Login() and Close().
+using System;
+using UnityEngine;
+
+public enum GnLoadDataStatus { NotLoaded, Loading, Loaded }
+
+public class Calbevia : MonoBehaviour {
+	public delegate void OnCalbeviaClose();
+	public delegate void OnUserNotFoundError();
+	public delegate void OnCalbeviaNotifyCountUpdate(int count);
+	public delegate void OnCalbeviaLogin(string accessToken);
+
+	public OnCalbeviaClose OnCloseFunc;
+	public OnUserNotFoundError OnUserNotFoundErrorFunc;
+	public OnCalbeviaNotifyCountUpdate OnNotifyCountUpdateFunc;
+	public OnCalbeviaLogin OnLoginFunc;
+
+	public bool isOpen;
+	public GnLoadDataStatus loadServerDataStatus = GnLoadDataStatus.NotLoaded;
+	public int notifyCount;
+	public CalbeviaMainPanel pnlMain = new CalbeviaMainPanel();
+
+	private static Calbevia _instance;
+
+	public static Calbevia Instance {
+		get {
+			if (_instance == null)
+				_instance = FindObjectOfType<Calbevia>();
+			return _instance;
+		}
+	}
+
+	void Awake() {
+		if (_instance == null)
+			_instance = this;
+	}
+
+	public void Init(Action onInitialized) {
+		Engine.Post(() => onInitialized?.Invoke());
+	}
+
+	public void Open() {
+		isOpen = true;
+		Engine.Print("calbevia: open");
+	}
+
+	public void Close() {
+		isOpen = false;
+		OnCloseFunc?.Invoke();
+	}
+
+	// Signs in as setting CALBEVIA_USER (default "cb1001").
+	public void Login() {
+		string user = Environment.GetEnvironmentVariable("CALBEVIA_USER") ?? "cb1001";
+		loadServerDataStatus = GnLoadDataStatus.Loaded;
+		OnLoginFunc?.Invoke("token-" + user);
+	}
+}
+
+// The SDK's main window panel.
+public class CalbeviaMainPanel {
+	public void DisplayFreeGcoins() { Engine.Print("calbevia: free gcoins"); }
+}

@@ -1,0 +1,83 @@
+// Stand-in for the game engine's value types and small helpers (Vector3, Color, Rect, Mathf, WWW, WWWForm, attributes).
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Text;
+
+namespace UnityEngine {
+
+	public struct Vector3 {
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
+
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta) {
+			Vector3 d = target - current;
+			float len = d.magnitude;
+			return len <= maxDelta || len == 0 ? target : current + d * (maxDelta / len);
+		}
+
+		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
+	}
+
+	public struct Color {
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1) { }
+		public static Color white { get { return new Color(1, 1, 1, 1); } }
+	}
+
+	public struct Rect {
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+
+	public static class Mathf {
+		public static int Min(int a, int b) { return Math.Min(a, b); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public static int Abs(int v) { return Math.Abs(v); }
+		public static float Abs(float v) { return Math.Abs(v); }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	public sealed class Canvas : Behaviour {
+		public static void ForceUpdateCanvases() { }
+	}
+
+	public sealed class WWW {
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+	}
+
+	public sealed class WWWForm {
+		List<string> fields = new List<string>();
+
+		public void AddField(string fieldName, string value) { fields.Add(WebUtility.UrlEncode(fieldName) + "=" + WebUtility.UrlEncode(value)); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+
+		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
+		public string contentType { get { return "application/x-www-form-urlencoded"; } }
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game as the start command does, with its own empty data folder, and plays
+/// it through the host's commands.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Environment.SetEnvironmentVariable("GAME_SEED", "7");
+	}
+
+	protected static PlayerData me { get { return GameState.instance.me; } }
+
+	protected static string Do(string command)
+	{
+		return Host.Do(command);
+	}
+
+	/// <summary>Starts the game; a returning player has finished the tutorial and chosen English.</summary>
+	protected static string Start(bool returning)
+	{
+		if (returning)
+		{
+			Host.Start();
+			me.setLocale(LocaleConfigId.English);
+			me.setTutorial(1);
+			me.save();
+		}
+		Host.Start();
+		return Host.Screen();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(dataDir))
+			Directory.Delete(dataDir, true);
+	}
+}
