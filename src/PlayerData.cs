@@ -71,6 +71,7 @@ public class PlayerData
 	{
 		localeConfigId = value;
 		hasSelectedLocale = true;
+		save();
 	}
 
 	public int getAbility(AbilityConfigId id)
