@@ -24,6 +24,7 @@ public class GamePlaySceneManager : MonoBehaviour
 
 	public void leaveGameScene()
 	{
+		GameState.instance.goToScene(GameState.instance.mainScene);
 	}
 
 	public void showCharDetail(GameObject customer)

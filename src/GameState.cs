@@ -205,6 +205,7 @@ public class GameState : MonoBehaviour
 		{
 			currentScene.endScene();
 		}
+		MenuManager.instance.closeAllMenu();
 		previousScene = currentScene;
 		currentScene = scene;
 		scene.startScene();

@@ -199,6 +199,11 @@ namespace UnityEngine {
 			Time.timeScale = 1;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			// the stand-ins' own state
+			FB.IsInitialized = FB.IsLoggedIn = false;
+			FB.UserId = null;
+			Vungle.available = Store.Paid = false;
+			GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
 		}
 	}
 
