@@ -45,6 +45,13 @@ public static class Host
 		case "key":
 			Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
 			break;
+		case "calbevia":
+			// the person in the partner's window signs in or closes it
+			if (arg == "login")
+				Calbevia.Instance.Login();
+			else if (arg == "close")
+				Calbevia.Instance.Close();
+			break;
 		case "wait":
 			Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 			return Screen();

@@ -39,6 +39,7 @@ public static class Level
 		Fill(main.rankingMenu);
 		main.rankingMenu.rankingPanelPrefab = Fill(Add<RankingPanel>(main.rankingMenu.rankingPanelContainer.gameObject, "RankingPanel"));
 		Fill(main, main.uiPanel);
+		main.gnNotifyLabel.transform.SetParent(main.gnNotifyCountBg.transform);
 
 		GameScene game = Scene<GameScene>(canvas, "GameScene");
 		GameObject pieces = BuildBoard(game, prefabs);
@@ -61,6 +62,7 @@ public static class Level
 			Fill(part);
 		}
 		menus.showResourcePanel(false);
+		Add<Button>(game.uiPanel, "pauseButton").onClick.AddPersistentListener(menus.pauseMenu, "showMenu");
 		menus.loadingMenu.gameObject.AddComponent<RawImage>();
 		Animator loading = menus.loadingMenu.GetComponent<Animator>();
 		loading.AddState("LoadingShow", 1.5f, "onAnimationEnded");
@@ -134,7 +136,11 @@ public static class Level
 
 	static AbilityButton AbilityButton(GameObject menu, AbilityConfigId id)
 	{
-		AbilityButton ability = Fill(Add<AbilityButton>(menu, id.ToString()));
+		AbilityButton ability = Add<AbilityButton>(menu, id.ToString());
+		// the stock count sits on its badge, hidden with it
+		ability.inventoryBg = Add<RawImage>(ability.gameObject, "inventoryBg");
+		ability.inventoryCountText = Add<Text>(ability.inventoryBg.gameObject, "inventoryCountText");
+		Fill(ability);
 		ability.abilityConfigId = id;
 		ability.gameObject.AddComponent<Button>().onClick.AddPersistentListener(ability, "onClick");
 		return ability;

@@ -8,7 +8,7 @@ public class BuyEnergyMenu : Menu {
 	public Text buyButtonText;
 	public Text closeButtonText;
 
-	public void onBuyFiveEnergyButtonClick () {
+	public void onBuyButtonClick () {
 		if (GameState.instance.me.diamond < FIVE_ENERGY_COST) {
 			MenuManager.instance.buyDiamondMenu.showMenu ();
 		} else {

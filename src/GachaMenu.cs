@@ -41,6 +41,7 @@ public class GachaMenu : Menu {
 	/// The free spin a watched video gives.
 	/// </summary>
 	public void doVidAdSpinButton () {
+		showMenu ();
 	}
 
 	public void onCloseButtonClick () {

@@ -70,7 +70,6 @@ public class GameState : MonoBehaviour
 	public RetrieveVersionEnum retrieveVersionEnum = RetrieveVersionEnum.NotRetrieved;
 
 	public int lastCoinsGained;
-	private int lastTickTimestamp;
 
 	public int nextEnergyRegenTimestamp
 	{
@@ -108,6 +107,8 @@ public class GameState : MonoBehaviour
 		Calbevia.Instance.OnLoginFunc = onCalbeviaLogin;
 		Calbevia.Instance.Init(onCalbeviaInitialized);
 
+		GooglePlayConnection.ActionConnectionStateChanged = onGoogleConnectionStateChanged;
+
 		doGoToScene(startSplashScene);
 	}
 
@@ -137,12 +138,8 @@ public class GameState : MonoBehaviour
 			me.nextEnergyRegenTimestamp = now + ENERGY_REGEN;
 		}
 
-		if (now != lastTickTimestamp)
-		{
-			lastTickTimestamp = now;
-			MenuManager.instance.energyPanel.updateEnergyAmountDisplay();
-			MenuManager.instance.energyPanel.updateEnergyTickDisplay(me.nextEnergyRegenTimestamp - now);
-		}
+		MenuManager.instance.energyPanel.updateEnergyAmountDisplay();
+		MenuManager.instance.energyPanel.updateEnergyTickDisplay(me.nextEnergyRegenTimestamp - now);
 	}
 
 	// Facebook and Calbevia each report here when initialised; the start scene's first
@@ -186,6 +183,19 @@ public class GameState : MonoBehaviour
 		if (onSushiLoginSuccessCBFunc != null)
 		{
 			onSushiLoginSuccessCBFunc();
+		}
+	}
+
+	// MainScene.onGoogleButtonClick raises the blocker and connects; once connected the
+	// achievements show.
+	private void onGoogleConnectionStateChanged(GPConnectionState state)
+	{
+		MenuManager.instance.blockerHideAll(false, true);
+		if (state == GPConnectionState.STATE_CONNECTED)
+		{
+			me.setHasLoginToGoogle(true);
+			saveDataToServer();
+			SA_Singleton<GooglePlayManager>.instance.ShowAchievementsUI();
 		}
 	}
 
@@ -299,11 +309,7 @@ public class GameState : MonoBehaviour
 				me.portalId = FB.UserId;
 				fbState = FacebookState.LoadedFbData;
 				saveDataToServer();
-				retrieveFBFriendsCB();
-				if (onSuccess != null)
-				{
-					onSuccess();
-				}
+				retrieveFBFriendsCB(onSuccess);
 			}
 			else
 			{
@@ -313,7 +319,8 @@ public class GameState : MonoBehaviour
 		});
 	}
 
-	public void retrieveFBFriendsCB()
+	// onLoaded (the login's success callback) runs once the friends are known.
+	public void retrieveFBFriendsCB(OnFacebookLoginSuccess onLoaded = null)
 	{
 		FB.API("/me/friends", (string res) => {
 			JSONNode json = JSON.Parse(res);
@@ -325,6 +332,10 @@ public class GameState : MonoBehaviour
 				friend.name = node["name"].Value;
 				friend.pictureURL = node["picture"].Value;
 				installedFriends[friend.id] = friend;
+			}
+			if (onLoaded != null)
+			{
+				onLoaded();
 			}
 		});
 	}

@@ -49,6 +49,7 @@ public class IAPManager : MonoBehaviour
 			GameState.instance.me.setHasRemovedAds(true);
 			GameState.instance.saveDataToServer(SaveType.Transaction, true);
 			GameState.instance.mainScene.onRemoveAds();
+			MenuManager.instance.buyDiamondMenu.updateAdsText();
 		}
 		else if (onBoughtFunc != null)
 		{

@@ -56,7 +56,13 @@ public class PlayerData
 	}
 
 	public void setCoins(int value) { coins = value; }
-	public void setDiamond(int value) { diamond = value; }
+	// refreshes the panels too (MainScene.onCalbeviaClose sets the same value for that)
+	public void setDiamond(int value)
+	{
+		diamond = value;
+		if (MenuManager.instance != null)
+			MenuManager.instance.updateDiamondAmountDisplay();
+	}
 	public void setEnergy(int value) { energy = value; }
 	public void setIsAskRating(int value) { isAskRating = value; }
 	public void setShowRewardMsgForRating(int value) { showRewardMsgForRating = value; }

@@ -40,6 +40,17 @@ public abstract class GameTest : IDisposable
 		return Host.Screen();
 	}
 
+	/// <summary>From the main screen into a game and back through the pause menu.</summary>
+	protected static string BackFromAGame()
+	{
+		Do("tap playButton");
+		Do("tap playButton");
+		Do("wait 3");
+		Do("tap pauseButton");
+		Do("tap backToMainButton");
+		return Do("wait 3");
+	}
+
 	public void Dispose()
 	{
 		Engine.Reset();

@@ -18,7 +18,12 @@ public class Calbevia : MonoBehaviour {
 
 	public bool isOpen;
 	public GnLoadDataStatus loadServerDataStatus = GnLoadDataStatus.NotLoaded;
-	public int notifyCount;
+	int count;
+	// unread notices; the platform's side (the host or a test) sets it and the game is told
+	public int notifyCount {
+		get { return count; }
+		set { count = value; OnNotifyCountUpdateFunc?.Invoke(value); }
+	}
 	public CalbeviaMainPanel pnlMain = new CalbeviaMainPanel();
 
 	private static Calbevia _instance;

@@ -57,7 +57,6 @@ namespace UnityEngine {
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public struct AnimatorStateInfo {
@@ -78,7 +77,7 @@ namespace UnityEngine {
 			states[name] = new State { length = length, endMessages = endMessages };
 		}
 
-		public void Play(string state) { current = state; elapsed = 0; }
+		public void Play(string state) { if (!gameObject.activeInHierarchy) return; current = state; elapsed = 0; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = current }; }
 

@@ -204,6 +204,7 @@ namespace UnityEngine {
 			FB.UserId = null;
 			Vungle.available = Store.Paid = false;
 			GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
+			GooglePlayManager.unlocked.Clear();
 		}
 	}
 
@@ -241,7 +242,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception ex) { Console.Error.WriteLine("Exception: " + ex); }
 	}
@@ -260,6 +260,5 @@ namespace UnityEngine {
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

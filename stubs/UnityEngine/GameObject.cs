@@ -69,14 +69,6 @@ namespace UnityEngine {
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-			var list = new List<T>();
-			foreach (GameObject go in Engine.subtree(this))
-				if (includeInactive || go.activeInHierarchy)
-					foreach (Component c in go.comps) if (c is T) list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
 		public void SendMessage(string methodName) { SendMessage(methodName, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, SendMessageOptions options) {
@@ -123,7 +115,7 @@ namespace UnityEngine {
 		internal Transform parentField;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform parent { get { return parentField; } }
 		public int childCount { get { return children.Count; } }

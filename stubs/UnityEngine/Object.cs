@@ -111,7 +111,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, options); }
 	}
 
@@ -153,12 +152,6 @@ namespace UnityEngine {
 			Engine.coroutines.Add(c);
 			c.advance();
 			return c;
-		}
-
-		public void StopCoroutine(Coroutine c) {
-			if (c == null) return;
-			c.done = true;
-			coroutines.Remove(c);
 		}
 
 		public void StopAllCoroutines() {

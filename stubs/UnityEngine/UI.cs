@@ -14,7 +14,6 @@ namespace UnityEngine.UI {
 
 	public class Image : Graphic {
 		public Sprite sprite;
-		public float fillAmount = 1;
 	}
 
 	public class RawImage : Graphic {
@@ -48,7 +47,6 @@ namespace UnityEngine.Events {
 		List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
 
 		// What the inspector sets: a method (no arguments, public or not) on an object.
