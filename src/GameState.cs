@@ -262,8 +262,31 @@ public class GameState : MonoBehaviour
 		MenuManager.instance.errorMenu.showMenu(ErrorMsgType.ConnectionTimeout);
 	}
 
+	// The player's inbox from the server, keyed by message id, shown in the message menu.
 	public void retrieveMessages()
 	{
+		WWWForm form = new WWWForm();
+		form.AddField("receiver_fbid", me.portalId);
+		NetworkManager.callServerPost("inbox/list", form, (string res) => {
+			JSONNode json = JSON.Parse(res);
+			if (NetworkManager.checkError(json) != null)
+			{
+				MenuManager.instance.messageMenu.onRetrieveMessageError();
+				return;
+			}
+			Dictionary<int, MessageData> messages = new Dictionary<int, MessageData>();
+			foreach (JSONNode node in json["messages"].Children)
+			{
+				MessageData message = new MessageData();
+				message.messageId = node["message_id"].AsInt;
+				message.friendId = node["sender_fbid"].Value;
+				message.messageDataType = (MessageDataType)node["message_type"].AsInt;
+				message.data = node["data"].AsInt;
+				messages[message.messageId] = message;
+			}
+			me.messageDatas = messages;
+			MenuManager.instance.messageMenu.initWithData(messages);
+		}, MenuManager.instance.messageMenu.onRetrieveMessageError);
 	}
 
 	public void onNoInternet()
