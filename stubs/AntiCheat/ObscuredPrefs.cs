@@ -32,16 +32,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes {
 			return prefs.TryGetValue(key, out v) ? v : defaultValue;
 		}
 
-		public static void SetInt(string key, int value) { prefs[key] = value.ToString(); }
-
-		public static int GetInt(string key, int defaultValue = 0) {
-			int i;
-			return int.TryParse(GetString(key, null), out i) ? i : defaultValue;
-		}
-
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
-
 		public static void DeleteAll() {
 			prefs.Clear();
 			Save();
