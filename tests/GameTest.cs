@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net.Http;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +13,31 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+	/// <summary>The server's stand-in, on this machine, for every test.</summary>
+	protected const int ServerPort = 5187;
+	protected static readonly string ServerUrl = "http://127.0.0.1:" + ServerPort + "/api/";
+
+	static GameTest()
+	{
+		GameServer.Start(ServerPort);
+	}
+
 	protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		Environment.SetEnvironmentVariable("GAME_SEED", "7");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServerUrl);
+		GameServer.Reset();
+	}
+
+	/// <summary>A request to the server, as another player or the game's operator would send it.</summary>
+	protected static string Post(string request, string form)
+	{
+		using (HttpClient client = new HttpClient())
+			return client.PostAsync(ServerUrl + request, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"))
+				.Result.Content.ReadAsStringAsync().Result;
 	}
 
 	protected static PlayerData me { get { return GameState.instance.me; } }

@@ -1,25 +1,8 @@
-using System;
-using System.Net.Http;
-using System.Text;
 using Xunit;
 
 /// <summary>The inbox against the server stand-in, run in-process; other players post through HttpClient.</summary>
 public class InboxTests : GameTest
 {
-	const string url = "http://127.0.0.1:5187/api/";
-
-	public InboxTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-	}
-
-	static string Post(string request, string form)
-	{
-		using (HttpClient client = new HttpClient())
-			return client.PostAsync(url + request, new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded"))
-				.Result.Content.ReadAsStringAsync().Result;
-	}
-
 	static void ToTheMainScreen()
 	{
 		Start(true);
@@ -32,37 +15,32 @@ public class InboxTests : GameTest
 	[Fact]
 	public void MessagesAreListedThenAcceptedOrDeclinedOnTheServer()
 	{
-		GameServer.Start(5187);
-		try {
-			Post("inbox/send", "sender_fbid=2002&receiver_fbid=1001&message_type=6&data=500");
-			Post("inbox/send", "sender_fbid=2001&receiver_fbid=1001&message_type=4&data=0");
-			ToTheMainScreen();
-			string screen = Do("tap messageButton");
-			Assert.Contains("menus: MessageMenu", screen);
-			Assert.Contains("messageText: You got 500 coins!", screen);
-			Assert.Contains("messageText:  sent you energy!", screen);
-			Assert.Equal(2, me.messageDatas.Count);
-			Assert.True(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
+		Post("inbox/send", "sender_fbid=2002&receiver_fbid=1001&message_type=6&data=500");
+		Post("inbox/send", "sender_fbid=2001&receiver_fbid=1001&message_type=4&data=0");
+		ToTheMainScreen();
+		string screen = Do("tap messageButton");
+		Assert.Contains("menus: MessageMenu", screen);
+		Assert.Contains("messageText: You got 500 coins!", screen);
+		Assert.Contains("messageText:  sent you energy!", screen);
+		Assert.Equal(2, me.messageDatas.Count);
+		Assert.True(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
 
-			screen = Do("tap tickButton");	// the last panel: the energy gift
-			Assert.Equal(4, me.energy);
-			Assert.DoesNotContain("sent you energy", screen);
-			Assert.Equal("{\"messages\":[{\"message_id\":1,\"sender_fbid\":\"2002\",\"message_type\":6,\"data\":500}]}", Post("inbox/list", "receiver_fbid=1001"));
+		screen = Do("tap tickButton");	// the last panel: the energy gift
+		Assert.Equal(4, me.energy);
+		Assert.DoesNotContain("sent you energy", screen);
+		Assert.Equal("{\"messages\":[{\"message_id\":1,\"sender_fbid\":\"2002\",\"message_type\":6,\"data\":500}]}", Post("inbox/list", "receiver_fbid=1001"));
 
-			screen = Do("tap crossButton");
-			Assert.Equal(100, me.coins);
-			Assert.Contains("messageText: No messages.", screen);
-			Assert.Equal("{\"messages\":[]}", Post("inbox/list", "receiver_fbid=1001"));
-			Assert.False(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
-		} finally {
-			GameServer.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		}
+		screen = Do("tap crossButton");
+		Assert.Equal(100, me.coins);
+		Assert.Contains("messageText: No messages.", screen);
+		Assert.Equal("{\"messages\":[]}", Post("inbox/list", "receiver_fbid=1001"));
+		Assert.False(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void WithoutAnAnswerTheInboxTimesOutAndTheBlockerGoesDown()
 	{
+		GameServer.Stop();
 		try {
 			ToTheMainScreen();
 			string screen = Do("tap messageButton");
@@ -70,7 +48,7 @@ public class InboxTests : GameTest
 			Assert.False(MenuManager.instance.isHidingAll);
 
 			// once messages were loaded, a timeout shows the error menu instead
-			GameServer.Start(5187);
+			GameServer.Start(ServerPort);
 			Assert.Contains("messageText: No messages.", Do("tap refreshButton"));
 			GameServer.Stop();
 			screen = Do("tap refreshButton");
@@ -78,7 +56,7 @@ public class InboxTests : GameTest
 			Assert.Contains("Connection timed out", screen.Substring(screen.IndexOf("ErrorMenu:")));
 			Assert.False(MenuManager.instance.isHidingAll);
 		} finally {
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			GameServer.Start(ServerPort);
 		}
 	}
 }

@@ -27,13 +27,19 @@ public static class GameServer
 	/// <summary>Starts with empty data; requests are answered one at a time on a background thread.</summary>
 	public static void Start(int port)
 	{
-		inboxes = new Dictionary<string, List<Dictionary<string, object>>>();
-		lastMessageId = 0;
+		Reset();
 		listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
 		HttpListener running = listener;
 		new Thread(() => serve(running)) { IsBackground = true }.Start();
+	}
+
+	/// <summary>Forgets everything, as a new server would.</summary>
+	public static void Reset()
+	{
+		inboxes = new Dictionary<string, List<Dictionary<string, object>>>();
+		lastMessageId = 0;
 	}
 
 	public static void Stop()
