@@ -75,15 +75,21 @@ public static class Host
 		while (Engine.Pending > 0 && watch.Elapsed.TotalSeconds < 60)
 		{
 			System.Threading.Thread.Sleep(5);
-			Engine.Step(1f / 30f);
+			Engine.Step(0f);
 		}
 		Engine.Run(0.5f);
 	}
 
-	/// <summary>Taps the topmost active button of that name, as a finger would.</summary>
+	/// <summary>
+	/// Taps the topmost active button of that name that a finger can reach: on the top menu when
+	/// menus are open, nothing while the blocker covers everything.
+	/// </summary>
 	public static void Tap(string name)
 	{
-		Button button = Engine.AllObjects().Where(o => o.activeInHierarchy && o.name == name)
+		List<Menu> open = OpenMenus();
+		IEnumerable<GameObject> reachable = MenuManager.instance.isHidingAll ? new GameObject[0]
+			: open.Count > 0 ? Engine.AllObjects().Where(o => Under(o.transform, open.Last().transform)) : Engine.AllObjects();
+		Button button = reachable.Where(o => o.activeInHierarchy && o.name == name)
 			.Select(o => o.GetComponent<Button>()).LastOrDefault(b => b != null);
 		if (button == null)
 			Console.WriteLine("no button " + name);
@@ -107,8 +113,7 @@ public static class Host
 	{
 		GameState game = GameState.instance;
 		MenuManager menus = MenuManager.instance;
-		List<Menu> open = Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<Menu>() != null)
-			.Select(o => o.GetComponent<Menu>()).ToList();
+		List<Menu> open = OpenMenus();
 		StringBuilder screen = new StringBuilder();
 		screen.Append("scene: ").Append(game != null && game.currentScene != null ? game.currentScene.sceneName : "-");
 		screen.Append(" | menus: ").AppendLine(string.Join(" > ", open.Select(m => m.name)));
@@ -127,6 +132,17 @@ public static class Host
 		foreach (Menu menu in open)
 			Print(menu.gameObject, -1, screen);
 		return screen.ToString();
+	}
+
+	static bool Under(Transform t, Transform root)
+	{
+		return t != null && (t == root || Under(t.parent, root));
+	}
+
+	static List<Menu> OpenMenus()
+	{
+		return Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<Menu>() != null)
+			.Select(o => o.GetComponent<Menu>()).ToList();
 	}
 
 	static void Print(GameObject obj, int depth, StringBuilder screen)

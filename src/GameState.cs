@@ -109,6 +109,7 @@ public class GameState : MonoBehaviour
 
 		GooglePlayConnection.ActionConnectionStateChanged = onGoogleConnectionStateChanged;
 
+		retrieveAnnouncements();
 		doGoToScene(startSplashScene);
 	}
 
@@ -233,10 +234,41 @@ public class GameState : MonoBehaviour
 		}
 	}
 
+	// Writes the data here and, when asked to send with a Calbevia account, posts it for that account.
 	public void saveDataToServer(SaveType type = SaveType.Normal, bool send = false)
 	{
 		me.save();
-		if (send && !string.IsNullOrEmpty(me.portalId)) { }
+		if (send && me.calbeviaAccessToken != null)
+		{
+			postData(false);
+		}
+	}
+
+	// A save based on an older revision than the server's conflicts unless forced; the player is then
+	// asked once whether to overwrite the server's copy (transactions clear askedToOverwriteData first).
+	private void postData(bool force)
+	{
+		WWWForm form = new WWWForm();
+		form.AddField("access_token", me.calbeviaAccessToken);
+		form.AddField("revision", me.serverRevision);
+		form.AddField("force", force ? 1 : 0);
+		form.AddField("data", me.toJSON());
+		NetworkManager.callServerPost("data/save", form, (string res) => {
+			JSONNode json = JSON.Parse(res);
+			if (json["Conflict"] != null)
+			{
+				if (!askedToOverwriteData)
+				{
+					askedToOverwriteData = true;
+					MenuManager.instance.confirmMenu.showMenu(ConfirmMenuType.ConfirmOverwriteServerData);
+				}
+			}
+			else if (NetworkManager.checkError(json) == null)
+			{
+				me.serverRevision = json["revision"].AsInt;
+				me.save();
+			}
+		});
 	}
 
 	public void saveDataToServer(int type, bool send)
@@ -244,16 +276,51 @@ public class GameState : MonoBehaviour
 		saveDataToServer((SaveType)type, send);
 	}
 
+	// the server's copy that the data transfer loaded, until the player confirms
+	private PlayerData serverData;
+
 	public void overwriteLocalData()
 	{
+		me = serverData;
+		me.save();
+		if (me.getTutorialState() != 0 && TutorialManager.instance.tutorialActive)
+		{
+			TutorialManager.instance.disableTutorial();
+		}
+		LocalizationManager.instance.init();
+		updateLocale();
+		MenuManager.instance.updateCoinsAmountDisplay();
+		MenuManager.instance.updateDiamondAmountDisplay();
+		MenuManager.instance.energyPanel.updateEnergyAmountDisplay();
+		if (onLoadServerDataFunc != null)
+		{
+			onLoadServerDataFunc();
+		}
 	}
 
 	public void overwriteServerData()
 	{
+		postData(true);
 	}
 
+	// The data transfer: loads the account's copy and asks before it replaces this device's data.
 	public void retrieveDataFromServer(NetworkErrorRes onError)
 	{
+		WWWForm form = new WWWForm();
+		form.AddField("access_token", me.calbeviaAccessToken);
+		NetworkManager.callServerPost("data/load", form, (string res) => {
+			JSONNode json = JSON.Parse(res);
+			MenuManager.instance.blockerHideAll(false, true);
+			if (NetworkManager.checkError(json) != null)
+			{
+				onCalbeviaUserNotFound();
+				return;
+			}
+			serverData = PlayerData.fromJSON(json["data"].Value);
+			serverData.serverRevision = json["revision"].AsInt;
+			serverData.calbeviaAccessToken = me.calbeviaAccessToken;
+			MenuManager.instance.confirmMenu.showMenu(ConfirmMenuType.ConfirmOverwriteLocalData);
+		}, onError);
 	}
 
 	public void onRetrieveDataError()
@@ -306,20 +373,88 @@ public class GameState : MonoBehaviour
 		}
 	}
 
+	// the server's latest version, whether it is required, and whether the update prompt was shown
+	private string serverVersion;
+	private bool isVersionRequired;
+	private bool isShownAskUpdate;
+
 	public void RetrieveVersionData()
 	{
+		retrieveVersionEnum = RetrieveVersionEnum.Retrieving;
+		NetworkManager.callServerGet("version", (string res) => {
+			JSONNode json = JSON.Parse(res);
+			if (NetworkManager.checkError(json) != null)
+			{
+				retrieveVersionEnum = RetrieveVersionEnum.NotRetrieved;
+				return;
+			}
+			serverVersion = json["version"].Value;
+			isVersionRequired = json["required"].AsBool;
+			retrieveVersionEnum = RetrieveVersionEnum.Retrieved;
+			CheckShowAskUpdateMenu();
+		}, () => retrieveVersionEnum = RetrieveVersionEnum.NotRetrieved);
 	}
 
+	// Once, when the server's version is newer than the app's (the splash's "v1.53"); not under the
+	// loading menu, whose scene change closes every menu.
 	public void CheckShowAskUpdateMenu()
 	{
+		if (retrieveVersionEnum != RetrieveVersionEnum.Retrieved || isShownAskUpdate || MenuManager.instance.loadingMenu.gameObject.activeSelf
+			|| new System.Version(serverVersion) <= new System.Version(startSplashScene.versionText.text.Substring(1)))
+		{
+			return;
+		}
+		isShownAskUpdate = true;
+		MenuManager.instance.askUpdateMenu.showMenu(isVersionRequired ? AskUpdateEnum.RequiredUpdateGame : AskUpdateEnum.OptionalUpdateGame);
 	}
 
+	// The exit prompt's banner: its link, and its image downloaded into textures under its address.
 	public void initGameExitBannerData()
 	{
+		retrievingGameExitBannerData = true;
+		NetworkManager.callServerGet("exit_banner", (string res) => {
+			retrievingGameExitBannerData = false;
+			JSONNode json = JSON.Parse(res);
+			if (NetworkManager.checkError(json) != null)
+			{
+				return;
+			}
+			retrievedGameExitBannerData = true;
+			PromoConfirmExitMenu menu = MenuManager.instance.promoConfirmExitMenu;
+			menu.gameExitBannerLink = json["link"].Value;
+			menu.gameExitBannerAttachment = json["attachment"].Value;
+			if (menu.gameExitBannerAttachment != "")
+			{
+				getTexture(menu.texture, menu.gameExitBannerAttachment, false);
+			}
+		}, () => retrievingGameExitBannerData = false);
 	}
 
+	// Once a session, on the main screen: the first announcement.
 	public void checkShowAnnouncement()
 	{
+		isShownAnnouncement = true;
+		MenuManager.instance.announcementMenu.showMenu(announcementConfigs[0]);
+	}
+
+	private void retrieveAnnouncements()
+	{
+		NetworkManager.callServerGet("announcements", (string res) => {
+			JSONNode json = JSON.Parse(res);
+			if (NetworkManager.checkError(json) != null)
+			{
+				return;
+			}
+			foreach (JSONNode node in json["announcements"].Children)
+			{
+				AnnouncementConfig config = new AnnouncementConfig();
+				config.id = node["id"].Value;
+				config.title = node["title"].Value;
+				config.message = node["message"].Value;
+				config.imageUrl = node["image_url"].Value;
+				announcementConfigs.Add(config);
+			}
+		});
 	}
 
 	// Facebook

@@ -24,6 +24,8 @@ public class PlayerData
 	public int playCount;
 	public string portalId;
 	public string calbeviaAccessToken;
+	// the revision of the server's copy this data is based on (a save from an older one conflicts)
+	public int serverRevision;
 	// null while the inbox is loading; not saved
 	public Dictionary<int, MessageData> messageDatas;
 
@@ -165,6 +167,7 @@ public class PlayerData
 		j["playCount"] = playCount;
 		if (portalId != null) j["portalId"] = portalId;
 		if (calbeviaAccessToken != null) j["calbeviaAccessToken"] = calbeviaAccessToken;
+		j["serverRevision"] = serverRevision;
 		j["tutorialState"] = tutorialState;
 		j["firstLoginVideoGachaDay"] = firstLoginVideoGachaDay;
 		j["abilities"] = toNode(abilities, v => v);
@@ -207,6 +210,7 @@ public class PlayerData
 		p.playCount = j["playCount"].AsInt;
 		p.portalId = j["portalId"];
 		p.calbeviaAccessToken = j["calbeviaAccessToken"];
+		p.serverRevision = j["serverRevision"].AsInt;
 		p.tutorialState = j["tutorialState"].AsInt;
 		p.firstLoginVideoGachaDay = j["firstLoginVideoGachaDay"].AsInt;
 		p.gachaLevels.Clear();

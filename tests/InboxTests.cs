@@ -38,6 +38,29 @@ public class InboxTests : GameTest
 	}
 
 	[Fact]
+	public void TickTakesDiamondsCoinsAPowerUpAndAnswersAnEnergyRequest()
+	{
+		Post("inbox/send", "sender_fbid=1&receiver_fbid=1001&message_type=5&data=30");
+		Post("inbox/send", "sender_fbid=1&receiver_fbid=1001&message_type=6&data=500");
+		Post("inbox/send", "sender_fbid=1&receiver_fbid=1001&message_type=31&data=2");	// 1st prize: Move
+		Post("inbox/send", "sender_fbid=2001&receiver_fbid=1001&message_type=3&data=0");
+		ToTheMainScreen();
+		int diamonds = me.diamond;
+		string screen = Do("tap messageButton");
+		Assert.Contains("messageText: 1st place prize: 1 Extra Moves!", screen);
+
+		Do("tap tickButton");	// the last panel: the energy request, answered with a gift
+		Assert.Contains("{\"message_id\":5,\"sender_fbid\":\"1001\",\"message_type\":4,\"data\":0}", Post("inbox/list", "receiver_fbid=2001"));
+		Do("tap tickButton");
+		Assert.Equal(1, me.getAbility(AbilityConfigId.Move));
+		Do("tap tickButton");
+		Assert.Equal(600, me.coins);
+		screen = Do("tap tickButton");
+		Assert.Equal(diamonds + 30, me.diamond);
+		Assert.Contains("messageText: No messages.", screen);
+	}
+
+	[Fact]
 	public void WithoutAnAnswerTheInboxTimesOutAndTheBlockerGoesDown()
 	{
 		GameServer.Stop();
