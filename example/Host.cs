@@ -122,6 +122,8 @@ public static class Host
 			Print(game.currentScene.scenePanel, 0, screen);
 			Print(game.currentScene.uiPanel, 0, screen);
 		}
+		if (game != null && game.currentScene == game.gameScene && game.gameScene.scenePanel.activeInHierarchy)
+			PrintBoard(screen);
 		if (menus != null)
 		{
 			Print(menus.coinPanel.gameObject, -1, screen);
@@ -132,6 +134,36 @@ public static class Host
 		foreach (Menu menu in open)
 			Print(menu.gameObject, -1, screen);
 		return screen.ToString();
+	}
+
+	/// <summary>
+	/// The board as the player sees it: a digit is a piece's colour, a letter a special piece
+	/// (its kind's initial); then the moves left and the seated customers.
+	/// </summary>
+	static void PrintBoard(StringBuilder screen)
+	{
+		JSFGameManager gm = JSFUtils.gm;
+		screen.AppendLine("board (swipe X,Y; y up):");
+		for (int y = gm.boardHeight - 1; y >= 0; y--)
+		{
+			screen.Append("  ").Append(y).Append(" |");
+			for (int x = 0; x < gm.boardWidth; x++)
+			{
+				JSFBoard cell = gm.board[x, y];
+				screen.Append(' ').Append(!cell.isFilled ? "." : cell.pd.isSpecial ? cell.pd.GetType().Name.Substring(3, 1) : cell.colour.ToString());
+			}
+			screen.AppendLine();
+		}
+		screen.AppendLine("     " + string.Concat(Enumerable.Range(0, gm.boardWidth).Select(x => " " + x)));
+		screen.AppendLine("moves left: " + (gm.GetComponent<JSFWinningConditions>().allowedMoves - gm.moves));
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject seat = GameObject.FindGameObjectWithTag("cPlaceHolder" + i);
+			Transform customer = seat.transform.Find("Customer(Clone)");
+			NormalCustomerClass c = customer == null ? null : customer.GetComponent<NormalCustomerClass>();
+			screen.Append(seat.name).Append(": ").Append(c == null ? "-" : c.cust_Display_Name + " " + Math.Max(0, c.life) + "/" + c.maxLife)
+				.AppendLine(seat.GetComponent<targetScript>().targetted ? " (target)" : "");
+		}
 	}
 
 	static bool Under(Transform t, Transform root)

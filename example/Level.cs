@@ -43,8 +43,11 @@ public static class Level
 
 		GameScene game = Scene<GameScene>(canvas, "GameScene");
 		GameObject pieces = BuildBoard(game, prefabs);
+		// the popups the chain box's animation shows (the stand-in plays no clips, so they stay hidden)
 		game.comboPopUp = Fill(Add<ComboPopUp>(game.uiPanel, "ComboPopUp"));
 		game.chainPopUp = Fill(Add<ChainPopUp>(game.uiPanel, "ChainPopUp"));
+		game.comboPopUp.gameObject.SetActive(false);
+		game.chainPopUp.gameObject.SetActive(false);
 		Fill(game, game.uiPanel);
 
 		GameObject menuPanel = Child(canvas, "MenuPanel");
@@ -93,11 +96,24 @@ public static class Level
 	{
 		GameObject manager = Child(game.scenePanel, "GPSManager");
 		game.gamePlaySceneManager = manager.AddComponent<GamePlaySceneManager>();
+		game.gamePlaySceneManager.customerPrefab = Customer(prefabs);
+		GameObject sushi = Child(prefabs, "FlyingSushi");
+		sushi.tag = "FlyingSushi";
+		sushi.AddComponent<SpriteRenderer>();
+		sushi.AddComponent<SushiToMouthScript>().speedOfTransition = 0.5f;
+		game.gamePlaySceneManager.flyingSushiPrefab = sushi;
+		GameObject coin = Child(prefabs, "Coin");
+		coin.tag = "SpawnCoin";
+		coin.AddComponent<SpriteRenderer>();
+		game.gamePlaySceneManager.coinPrefab = coin;
 		Fill(game.gamePlaySceneManager);
 		game.gamePlaySceneManager.chainBox.AddComponent<Animator>().AddState("ComboBox 1", 0.5f);
 		GameObject seats = Child(manager, "Seats");
 		GameObject board = Child(seats, "GameManagerPanel");
-		board.AddComponent<JSFGameManager>();
+		GameObject orb = Child(prefabs, "PowerOrb");
+		orb.AddComponent<SpriteRenderer>();
+		orb.AddComponent<PowerOrb>().speed = 10f;
+		board.AddComponent<JSFGameManager>().powerOrbEffect = orb;
 		game.jsfWinningConditions = board.AddComponent<JSFWinningConditions>();
 		GameObject pieces = Child(board, "PiecesManager");
 		pieces.AddComponent<JSFVerticalPiece>();
@@ -116,13 +132,36 @@ public static class Level
 			Child(seat, "Damage").AddComponent<DamageScript>();
 			Child(seat, "mouthPos").AddComponent<SpriteRenderer>();
 			Child(seat, "targetImg");
-			target.dialogueBox = Child(seat, "Dialogue");
-			Text line = Add<Text>(target.dialogueBox, "Text");
-			line.gameObject.AddComponent<RandomizeDialogue>();
+			target.dialogueBox = Child(seat, "DialogueBox");
+			target.dialogueBox.SetActive(false);
+			RandomizeDialogue lines = Add<Text>(Child(target.dialogueBox, "Dialogue"), "Text").gameObject.AddComponent<RandomizeDialogue>();
+			lines.randomSeatString = new System.Collections.Generic.List<string> { "Irasshaimase!", "I'm starving!", "Sushi, please!" };
+			lines.randomStrings = new System.Collections.Generic.List<string> { "Yummy!", "More, more!", "Delicious!" };
+			lines.randomLeaveSeatString = new System.Collections.Generic.List<string> { "Gochisousama!", "I'm full!", "Thank you!" };
 			Button press = seat.AddComponent<Button>();
 			press.onClick.AddPersistentListener(target, "onCustomerPress");
 		}
 		return pieces;
+	}
+
+	/// <summary>The customer prefab: its sprite, mouth, skill icon and life bars.</summary>
+	static GameObject Customer(GameObject prefabs)
+	{
+		GameObject customer = Child(prefabs, "Customer");
+		NormalCustomerClass c = customer.AddComponent<NormalCustomerClass>();
+		Child(customer, "CharSprite").AddComponent<SpriteRenderer>();
+		GameObject mouth = Child(customer, "mouthPos");
+		mouth.AddComponent<SpriteRenderer>();
+		mouth.SetActive(false);
+		Child(customer, "skillDisplay").AddComponent<SpriteRenderer>();
+		GameObject life = Child(customer, "Life");
+		c.maxIndicator = Child(life, "maxIndicator");
+		c.remainingLifeIndicator = Child(life, "remainingLifeIndicator");
+		c.remainingLifeIndicator.transform.localScale = new Vector3(0, 1, 1);
+		c.remainingLifeBufferIndicator = Child(life, "remainingLifeBufferIndicator");
+		c.lifeLayer = Child(life, "lifeLayer");
+		c.lifeLayerSplit = Child(prefabs, "LifeLayerSplit");
+		return customer;
 	}
 
 	static T Scene<T>(GameObject canvas, string name) where T : Scene

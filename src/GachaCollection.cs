@@ -13,7 +13,7 @@ public static class GachaCollection
 		add("G02", "Salmon Sally", 1, 12, 120, AbilityConfigId.None, 0, "2");
 		add("G03", "Ebi Eddie", 1, 14, 140, AbilityConfigId.Move, 1, "3");
 		add("G04", "Tamago Tina", 1, 16, 160, AbilityConfigId.None, 0, "1");
-		add("G05", "Unagi Ursula", 2, 18, 200, AbilityConfigId.BonusCoin, 1, "2");
+		add("G05", "Unagi Ursula", 2, 18, 200, AbilityConfigId.BonusCoin, 100, "2");
 		add("G06", "Ika Ivan", 2, 20, 220, AbilityConfigId.VerBomb, 1, "3");
 		add("G07", "Maki Mia", 3, 22, 260, AbilityConfigId.HorBomb, 1, "1");
 		add("G08", "Wasabi Wes", 3, 25, 300, AbilityConfigId.WildCard, 2, "2");
