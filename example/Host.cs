@@ -189,6 +189,8 @@ public static class Host
 			screen.Append(' ', depth * 2).Append('[').Append(obj.name).Append(']').AppendLine(button.interactable ? "" : " (off)");
 		else if (text != null && !string.IsNullOrEmpty(text.text))
 			screen.Append(' ', depth * 2).Append(obj.name).Append(": ").AppendLine(text.text);
+		else if (obj.GetComponent<Image>() != null && obj.GetComponent<Image>().sprite != null)
+			screen.Append(' ', depth * 2).Append(obj.name).Append(": (picture ").Append(obj.GetComponent<Image>().sprite.name).AppendLine(")");
 		for (int i = 0; i < obj.transform.childCount; i++)
 			Print(obj.transform.GetChild(i).gameObject, Math.Max(depth, 0) + 1, screen);
 	}

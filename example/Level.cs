@@ -62,7 +62,10 @@ public static class Level
 				Animator animator = part.gameObject.AddComponent<Animator>();
 				animator.AddState("MenuHideAnimation", 0.25f, "onMenuClosed");
 			}
-			Fill(part);
+			if (part is GachaResultMenu)
+				GachaResult((GachaResultMenu)part, prefabs);
+			else
+				Fill(part);
 		}
 		menus.showResourcePanel(false);
 		Add<Button>(game.uiPanel, "pauseButton").onClick.AddPersistentListener(menus.pauseMenu, "showMenu");
@@ -162,6 +165,40 @@ public static class Level
 		c.lifeLayer = Child(life, "lifeLayer");
 		c.lifeLayerSplit = Child(prefabs, "LifeLayerSplit");
 		return customer;
+	}
+
+	/// <summary>
+	/// The gacha result: the objects its code finds by name, the buttons whose images it dims, its
+	/// art (stars, bubbles, effects) as labels, and the show animation whose end brings the effects,
+	/// the spin-again button and the refund.
+	/// </summary>
+	static void GachaResult(GachaResultMenu result, GameObject prefabs)
+	{
+		GameObject menu = result.gameObject;
+		DiamondPanel diamonds = Add<DiamondPanel>(menu, "DiamondPanel");
+		diamonds.amountText = Add<Text>(diamonds.gameObject, "diamondAmountText");
+		CoinPanel coins = Add<CoinPanel>(menu, "CoinPanel");
+		coins.amountText = Add<Text>(coins.gameObject, "coinAmountText");
+		result.spinAgainButton = Child(menu, "ReSpinButton");
+		result.spinAgainButton.AddComponent<Image>();
+		Add<Text>(result.spinAgainButton, "Text");
+		Add<Image>(result.spinAgainButton, "Image");
+		result.shareButton = Child(menu, "shareButton");
+		result.shareButton.AddComponent<Image>();
+		result.shareButton.AddComponent<Button>().onClick.AddPersistentListener(result, "shareContent");
+		result.confettiEffect = Child(prefabs, "Confetti");
+		result.confettiEffect.AddComponent<Text>().text = "(confetti)";
+		Fill(result);
+		GameObject[] stars = { result.oneStarGameObject, result.twoStarGameObject, result.threeStarGameObject, result.fourStarGameObject, result.fiveStarGameObject };
+		for (int i = 0; i < stars.Length; i++)
+			stars[i].AddComponent<Text>().text = new string('*', i + 1);
+		result.rayEffect.AddComponent<Text>().text = "(rays)";
+		result.isMaxedGO.AddComponent<Text>().text = "MAX";
+		result.newText.transform.SetParent(result.newGO.transform);
+		result.upLevelText.transform.SetParent(result.levelUpGO.transform);
+		Animator animator = menu.GetComponent<Animator>();
+		animator.AddState("GachaResultShow", 1f, "addRayEffect", "addConfettiEffect", "showSpinAgainButton", "showGachaRefund");
+		animator.defaultState = "GachaResultShow";
 	}
 
 	static T Scene<T>(GameObject canvas, string name) where T : Scene

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
@@ -24,16 +25,28 @@ public class GachaMenu : Menu {
 		base.showMenu ();
 	}
 
-	// The draws themselves come with the gacha part; here only the price checks.
+	/// <summary>
+	/// The coin spin; while the tutorial runs it is the tutorial's free spin.
+	/// </summary>
 	public void onCoinSpinButtonClick () {
-		if (GameState.instance.me.coins < COIN_SPIN_COST) {
+		PlayerData me = GameState.instance.me;
+		if (TutorialManager.instance.tutorialActive) {
+			spin (false);
+		} else if (me.coins < COIN_SPIN_COST) {
 			MenuManager.instance.buyCoinMenu.showMenu ();
+		} else {
+			me.setCoins (me.coins - COIN_SPIN_COST);
+			spin (false);
 		}
 	}
 
 	public void onDiamondSpinButtonClick () {
-		if (GameState.instance.me.diamond < DIAMOND_SPIN_COST) {
+		PlayerData me = GameState.instance.me;
+		if (me.diamond < DIAMOND_SPIN_COST) {
 			MenuManager.instance.buyDiamondMenu.showMenu ();
+		} else {
+			me.setDiamond (me.diamond - DIAMOND_SPIN_COST);
+			spin (true);
 		}
 	}
 
@@ -42,6 +55,50 @@ public class GachaMenu : Menu {
 	/// </summary>
 	public void doVidAdSpinButton () {
 		showMenu ();
+		spin (false);
+	}
+
+	/// <summary>
+	/// Draws a customer, a common one more often (weight 6 - rarity), and shows the result; a
+	/// diamond spin can be spun again at the diamond price.
+	/// </summary>
+	private void spin (bool diamondSpin) {
+		int total = 0;
+		foreach (GachaConfig config in GachaCollection.gachaConfigs.Values) {
+			total += 6 - config.rarity;
+		}
+		int pick = Random.Range (0, total);
+		GachaConfig drawn = null;
+		foreach (GachaConfig config in GachaCollection.gachaConfigs.Values) {
+			drawn = config;
+			pick -= 6 - config.rarity;
+			if (pick < 0) {
+				break;
+			}
+		}
+		int level = GameState.instance.me.getGachaLevel (drawn.id);
+		int levelStatusCheck = level == 0 ? 0 : level >= drawn.maxLevel ? 1 : 2;
+
+		MenuManager.instance.updateCoinsAmountDisplay ();
+		MenuManager.instance.updateDiamondAmountDisplay ();
+		GameState.instance.askedToOverwriteData = false;
+		GameState.instance.saveDataToServer (SaveType.Transaction, true);
+
+		GachaResultMenu resultMenu = MenuManager.instance.gachaResultMenu;
+		if (diamondSpin) {
+			resultMenu.showMenu (drawn.id, true, onUnlockGacha, onDiamondSpinButtonClick, true, levelStatusCheck);
+		} else {
+			resultMenu.showMenu (drawn.id, true, onUnlockGacha, levelStatusCheck);
+		}
+	}
+
+	private void onUnlockGacha (string gachaConfigId, bool isByGachaMenu) {
+		PlayerData me = GameState.instance.me;
+		int level = me.getGachaLevel (gachaConfigId);
+		if (level < GachaCollection.gachaConfigs [gachaConfigId].maxLevel) {
+			me.setGachaLevel (gachaConfigId, level + 1);
+		}
+		GameState.instance.saveDataToServer (SaveType.Normal, true);
 	}
 
 	public void onCloseButtonClick () {
