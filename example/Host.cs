@@ -81,14 +81,15 @@ public static class Host
 	}
 
 	/// <summary>
-	/// Taps the topmost active button of that name that a finger can reach: on the top menu when
-	/// menus are open, nothing while the blocker covers everything.
+	/// Taps the topmost active button of that name that a finger can reach: on the top menu or the
+	/// tutorial's page when menus are open, nothing while the blocker covers everything.
 	/// </summary>
 	public static void Tap(string name)
 	{
 		List<Menu> open = OpenMenus();
 		IEnumerable<GameObject> reachable = MenuManager.instance.isHidingAll ? new GameObject[0]
-			: open.Count > 0 ? Engine.AllObjects().Where(o => Under(o.transform, open.Last().transform)) : Engine.AllObjects();
+			: open.Count > 0 ? Engine.AllObjects().Where(o => Under(o.transform, open.Last().transform) || Under(o.transform, TutorialManager.instance.transform))
+			: Engine.AllObjects();
 		Button button = reachable.Where(o => o.activeInHierarchy && o.name == name)
 			.Select(o => o.GetComponent<Button>()).LastOrDefault(b => b != null);
 		if (button == null)
@@ -133,16 +134,22 @@ public static class Host
 		}
 		foreach (Menu menu in open)
 			Print(menu.gameObject, -1, screen);
+		if (TutorialManager.instance != null)
+			foreach (TutorialPage page in TutorialManager.instance.tPList)
+				Print(page.gameObject, -1, screen);
 		return screen.ToString();
 	}
 
 	/// <summary>
 	/// The board as the player sees it: a digit is a piece's colour, a letter a special piece
-	/// (its kind's initial); then the moves left and the seated customers.
+	/// (its kind's initial), the tutorial's finger (>) and the cells it lights (*) before them; then
+	/// the moves left and the seated customers.
 	/// </summary>
 	static void PrintBoard(StringBuilder screen)
 	{
 		JSFGameManager gm = JSFUtils.gm;
+		Transform finger = TutorialManager.instance.tPList.Select(p => p.transform.Find("fingerPointer"))
+			.FirstOrDefault(f => f != null && f.gameObject.activeInHierarchy);
 		screen.AppendLine("board (swipe X,Y; y up):");
 		for (int y = gm.boardHeight - 1; y >= 0; y--)
 		{
@@ -150,10 +157,14 @@ public static class Host
 			for (int x = 0; x < gm.boardWidth; x++)
 			{
 				JSFBoard cell = gm.board[x, y];
-				screen.Append(' ').Append(!cell.isFilled ? "." : cell.pd.isSpecial ? cell.pd.GetType().Name.Substring(3, 1) : cell.colour.ToString());
+				bool lit = finger != null && cell.isFilled && cell.piece.thisPiece.GetComponent<SpriteRenderer>().sortingOrder == 1;
+				bool pointed = finger != null && cell.isFilled && cell.piece.position.x == finger.position.x && cell.piece.position.y == finger.position.y;
+				screen.Append(pointed ? '>' : lit ? '*' : ' ').Append(!cell.isFilled ? "." : cell.pd.isSpecial ? cell.pd.GetType().Name.Substring(3, 1) : cell.colour.ToString());
 			}
 			screen.AppendLine();
 		}
+		if (finger != null)
+			screen.AppendLine("  (the tutorial's swipe: from > through the * cells)");
 		screen.AppendLine("     " + string.Concat(Enumerable.Range(0, gm.boardWidth).Select(x => " " + x)));
 		screen.AppendLine("moves left: " + (gm.GetComponent<JSFWinningConditions>().allowedMoves - gm.moves));
 		for (int i = 0; i < 4; i++)

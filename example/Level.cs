@@ -91,7 +91,99 @@ public static class Level
 		new GameObject("Calbevia").AddComponent<Calbevia>();
 		TutorialManager tutorial = new GameObject("TutorialManager").AddComponent<TutorialManager>();
 		tutorial.pieceManagerRef = pieces;
+		Tutorial(tutorial, start, main, game, menus);
+	}
+
+	/// <summary>
+	/// The tutorial's pages in the order a new player meets them: 0 the start screen; 1-22 the first
+	/// game (1 after the curtain, 2-8 the customers, 9-20 the swipes and the column, row and bomb
+	/// specials, 21 "well done", 22 hands the game back until it ends); 23 its results; 24-33 the
+	/// gacha's free spin; 34-36 the play menu's power-ups; 37 the next game's pause button; 38 its
+	/// results end the tutorial. TutorialPart_01's +21 (1 to 22: a player who has been through the
+	/// gacha gets the game back) and Gacha_02's +3 (26 to 29: no second free spin) land here. The
+	/// in-game skip's fixed index 13 cannot: 14 pages offer the skip and page 0 is the start screen,
+	/// so the round's end takes a skipped tutorial on to the results (GamePlaySceneManager.endGame).
+	/// </summary>
+	static readonly string[] tutorialOrder = { "00", "01", "03", "04", "05", "06", "07", "08", "09",
+		"11_IntroA", "11_IntroB", "11", "12", "13", "15", "14", "15_A", "17", "16", "19", "18", "21", "19_B",
+		"20", "Gacha_00", "Gacha_01", "Gacha_02", "Gacha_03", "Gacha_04", "Gacha_05", "Gacha_06", "Gacha_07",
+		"Gacha_08", "Part2_00", "Part2_01", "Part2_02", "22", "02", "10" };
+
+	// pages the game's buttons or the guided swipe move on; the others get a next button
+	static readonly string[] tutorialWaits = { "00", "01", "02", "10", "12", "14", "16", "18", "20", "22",
+		"Gacha_00", "Gacha_03", "Gacha_04", "Part2_00", "Part2_01", "Part2_02" };
+
+	/// <summary>The tutorial's pages, each pointing at the objects its code and text are about.</summary>
+	static void Tutorial(TutorialManager tutorial, StartSplashScene start, MainScene main, GameScene game, MenuManager menus)
+	{
+		Transform seats = game.gamePlaySceneManager.transform.Find("Seats");
+		targetScript customer = seats.Find("cPlaceHolder1").GetComponent<targetScript>();
+		Transform pieces = tutorial.pieceManagerRef.transform;
+		GachaMenu gacha = menus.gachaMenu;
+		PlayMenu play = menus.playMenu;
+		GameObject playButton = play.transform.Find("playButton").gameObject, closeButton = play.transform.Find("closeButton").gameObject;
+		playButton.AddComponent<Image>();
+		closeButton.AddComponent<Image>();
+		Func<AbilityConfigId, GameObject> powerUp = id => play.abilityButtons.First(b => b.abilityConfigId == id).gameObject;
+		object[] fields = {
+			"00", "playButton", start.playButton.gameObject,
+			"01", "interactableGO", seats.Find("cPlaceHolder0").gameObject,
+			"01", "numberOfUniqueCharBeforeGacha", 4, // a new player's customers
+			"02", "interactableGO", game.uiPanel.transform.Find("pauseButton").gameObject,
+			"04", "prevTarget", customer,
+			"04", "interactableTarget", customer,
+			"05", "inGameManager", game.gamePlaySceneManager.gameObject,
+			"05", "interactableTarget", customer,
+			"06", "custDetailCloseButton", menus.characterInfoMenu.transform.Find("closeButton").GetComponent<Button>(),
+			"10", "continuePauseButton", menus.resultsMenu.transform.Find("continueButton").gameObject,
+			"14", "tempChangePieceLogic", pieces.GetComponent<JSFVerticalPiece>(),
+			"16", "tempChangePieceLogic", pieces.GetComponent<JSFHorizontalPiece>(),
+			"20", "interactableGO", menus.resultsMenu.transform.Find("continueButton").gameObject,
+			"20", "toHideRePlayButton", menus.resultsMenu.transform.Find("replayButton").gameObject,
+			"22", "playButton", playButton,
+			"22", "allToTicksGo", new System.Collections.Generic.List<GameObject> { powerUp(AbilityConfigId.VerBomb), powerUp(AbilityConfigId.HorBomb) },
+			"22", "toDeactivateGO", new System.Collections.Generic.List<GameObject> { playButton, closeButton },
+			"22", "powerDesc", play.powerupDescription,
+			"Gacha_00", "interactableGO", main.uiPanel.transform.Find("gachaButton").gameObject,
+			"Gacha_02", "numberOfUniqueCharBeforeGacha", 4,
+			"Gacha_03", "interactableGO", gacha.transform.Find("coinSpinButton").gameObject,
+			"Gacha_03", "spinDescription", gacha.coinSpinButtonText,
+			"Gacha_04", "gachaAcceptBtn", menus.gachaResultMenu.transform.Find("acceptButton").gameObject,
+			"Gacha_06", "interactableGO", gacha.titleText.gameObject,
+			"Gacha_07", "interactableGO", gacha.transform.Find("closeButton").gameObject,
+			"Part2_00", "interactableGO", gacha.transform.Find("closeButton").gameObject,
+			"Part2_01", "interactableGO", main.uiPanel.transform.Find("playButton").gameObject,
+			"Part2_02", "interactableGO", powerUp(AbilityConfigId.VerBomb),
+		};
 		tutorial.tPList = new System.Collections.Generic.List<TutorialPage>();
+		foreach (string id in tutorialOrder)
+		{
+			Type type = typeof(TutorialPage).Assembly.GetType("TutorialPart_" + id);
+			TutorialPage page = (TutorialPage)Add(tutorial.gameObject, type.Name, type);
+			tutorial.tPList.Add(page);
+			page.speechText = Add<Text>(page.gameObject, "speechText");
+			for (int i = 0; i < fields.Length; i += 3)
+				if ((string)fields[i] == id)
+					type.GetField((string)fields[i + 1]).SetValue(page, fields[i + 2]);
+			if (!tutorialWaits.Contains(id))
+			{
+				Button next = Add<Button>(page.gameObject, "nextButton");
+				if (id == "06") // the customer's details close with the page
+					next.onClick.AddPersistentListener(menus.characterInfoMenu, "onCloseButtonClick");
+				next.onClick.AddPersistentListener(page, "toNextPage");
+				if (type.GetField("nextButtonGO") != null)
+					type.GetField("nextButtonGO").SetValue(page, next.gameObject);
+			}
+			if (type.GetField("skipButtonText") != null)
+				Add<Button>(page.gameObject, "skipButton").onClick.AddPersistentListener(page, "inGameSkipButtonPressed");
+			if (type.GetField("fingerPointer") != null)
+			{
+				GameObject finger = Child(page.gameObject, "fingerPointer");
+				Child(Child(finger, "PosOff"), "Pointer").AddComponent<SpriteRenderer>();
+				type.GetField("fingerPointer").SetValue(page, finger);
+			}
+			Fill(page);
+		}
 	}
 
 	/// <summary>The game board: the seats, the match-3 manager and its piece definitions.</summary>
@@ -216,6 +308,8 @@ public static class Level
 		// the stock count sits on its badge, hidden with it
 		ability.inventoryBg = Add<RawImage>(ability.gameObject, "inventoryBg");
 		ability.inventoryCountText = Add<Text>(ability.inventoryBg.gameObject, "inventoryCountText");
+		// the tutorial's power-up page looks for the tick by this name
+		ability.tickImage = Add<Image>(ability.gameObject, "PowerTick");
 		Fill(ability);
 		ability.abilityConfigId = id;
 		ability.gameObject.AddComponent<Button>().onClick.AddPersistentListener(ability, "onClick");

@@ -9,6 +9,7 @@ public class CharacterInfoMenu : Menu {
 	public Text pointsText;
 	public Text abilityText;
 	public Text closeButtonText;
+	public Button closeButton;
 
 	private GachaConfig config;
 	private int life;
@@ -17,6 +18,8 @@ public class CharacterInfoMenu : Menu {
 		this.config = config;
 		this.life = life;
 		updateLocale ();
+		// the tutorial's details page turns it off while it explains them
+		closeButton.interactable = true;
 		showMenu ();
 	}
 

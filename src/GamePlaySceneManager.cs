@@ -76,7 +76,33 @@ public class GamePlaySceneManager : MonoBehaviour
 			}
 		}
 
+		foreach (TutorialPage page in TutorialManager.instance.tPList) {
+			page.onShowPageFunc = paintTutorialSwipe;
+		}
 		TutorialManager.instance.openNextTutorialPage();
+	}
+
+	// The cells of the tutorial's guided swipes; when the page shows they take the first cell's
+	// colour (on TutorialPart_18 the column bomb's, made at the end of TutorialPart_14's swipe).
+	static readonly Dictionary<System.Type, int[]> tutorialSwipes = new Dictionary<System.Type, int[]> {
+		{ typeof(TutorialPart_12), new int[] { 2, 3, 3, 3, 4, 3 } },
+		{ typeof(TutorialPart_14), new int[] { 0, 2, 0, 3, 1, 4, 2, 3, 3, 3 } },
+		{ typeof(TutorialPart_16), new int[] { 6, 5, 6, 4, 6, 3, 5, 3, 5, 2, 4, 1, 3, 1 } },
+		{ typeof(TutorialPart_18), new int[] { 3, 3, 1, 2, 2, 2, 3, 1 } }
+	};
+
+	void paintTutorialSwipe(TutorialPage page)
+	{
+		int[] cells;
+		if (!tutorialSwipes.TryGetValue(page.GetType(), out cells)) {
+			return;
+		}
+		JSFBoard first = gm.board[cells[0], cells[1]];
+		for (int i = 2; i < cells.Length; i += 2) {
+			JSFBoard cell = gm.board[cells[i], cells[i + 1]];
+			cell.colour = first.colour;
+			cell.piece.thisPiece.GetComponent<SpriteRenderer>().sprite = first.piece.thisPiece.GetComponent<SpriteRenderer>().sprite;
+		}
 	}
 
 	JSFPieceDefinition specialPiece(AbilityConfigId id)
@@ -148,6 +174,13 @@ public class GamePlaySceneManager : MonoBehaviour
 		me.setCoins(me.coins + score);
 		me.playCount++;
 		GameState.instance.saveDataToServer(0, true);
+
+		// the in-game skip passed the rest of the first game's lessons: the tutorial goes on at its results
+		TutorialManager tutorial = TutorialManager.instance;
+		if (tutorial.isSkipped) {
+			tutorial.isSkipped = false;
+			tutorial.tSProgress = tutorial.tPList.FindIndex(page => page is TutorialPart_20);
+		}
 	}
 
 	public void leaveGameScene()

@@ -73,7 +73,12 @@ public class PlayerData
 	public void setHasShownRemoveAdsMenu(bool value) { hasShownRemoveAdsMenu = value; }
 	public void setHasLoginToGoogle(bool value) { hasLoginToGoogle = value; }
 	public int getTutorialState() { return tutorialState; }
-	public void setTutorial(int value) { tutorialState = value; }
+	// the tutorial's end is kept at once (TutorialManager.disableTutorial saves nothing itself)
+	public void setTutorial(int value)
+	{
+		tutorialState = value;
+		save();
+	}
 
 	public void setLocale(LocaleConfigId value)
 	{
