@@ -63,6 +63,5 @@ namespace UnityEngine {
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
-		public string contentType { get { return "application/x-www-form-urlencoded"; } }
 	}
 }
