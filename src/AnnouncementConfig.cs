@@ -1,6 +1,5 @@
 public class AnnouncementConfig
 {
-	public string id;
 	public string title;
 	public string message;
 	public string imageUrl;

@@ -448,7 +448,6 @@ public class GameState : MonoBehaviour
 			foreach (JSONNode node in json["announcements"].Children)
 			{
 				AnnouncementConfig config = new AnnouncementConfig();
-				config.id = node["id"].Value;
 				config.title = node["title"].Value;
 				config.message = node["message"].Value;
 				config.imageUrl = node["image_url"].Value;
