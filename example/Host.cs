@@ -194,14 +194,16 @@ public static class Host
 			return;
 		Text text = obj.GetComponent<Text>();
 		Button button = obj.GetComponent<Button>();
+		Image image = obj.GetComponent<Image>();
+		RawImage raw = obj.GetComponent<RawImage>();
 		if (depth < 0)
 			screen.AppendLine(obj.name + ":");
 		else if (button != null)
 			screen.Append(' ', depth * 2).Append('[').Append(obj.name).Append(']').AppendLine(button.interactable ? "" : " (off)");
 		else if (text != null && !string.IsNullOrEmpty(text.text))
 			screen.Append(' ', depth * 2).Append(obj.name).Append(": ").AppendLine(text.text);
-		else if (obj.GetComponent<Image>() != null && obj.GetComponent<Image>().sprite != null)
-			screen.Append(' ', depth * 2).Append(obj.name).Append(": (picture ").Append(obj.GetComponent<Image>().sprite.name).AppendLine(")");
+		else if (image != null && image.sprite != null || raw != null)
+			screen.Append(' ', depth * 2).Append(obj.name).Append(": (picture").Append(raw == null ? " " + image.sprite.name : raw.texture != null ? " " + raw.texture.name : "").AppendLine(")");
 		for (int i = 0; i < obj.transform.childCount; i++)
 			Print(obj.transform.GetChild(i).gameObject, Math.Max(depth, 0) + 1, screen);
 	}

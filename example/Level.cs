@@ -310,6 +310,7 @@ public static class Level
 		ability.inventoryCountText = Add<Text>(ability.inventoryBg.gameObject, "inventoryCountText");
 		// the tutorial's power-up page looks for the tick by this name
 		ability.tickImage = Add<Image>(ability.gameObject, "PowerTick");
+		ability.tickImage.sprite = Resources.Load<Sprite>("PowerTick");
 		Fill(ability);
 		ability.abilityConfigId = id;
 		ability.gameObject.AddComponent<Button>().onClick.AddPersistentListener(ability, "onClick");

@@ -92,6 +92,8 @@ public class GameState : MonoBehaviour
 
 		LocalizationManager.instance.init();
 		MenuManager.instance.init();
+		MenuManager.instance.updateCoinsAmountDisplay();
+		MenuManager.instance.updateDiamondAmountDisplay();
 		startSplashScene.init();
 		mainScene.init();
 		gameScene.init();
@@ -244,14 +246,27 @@ public class GameState : MonoBehaviour
 		}
 	}
 
+	// saves go one at a time: one asked for while another is on its way follows its reply, on the
+	// revision that reply gave (0: none on its way, 1: one, 2: one and another to follow)
+	private int postingData;
+	private bool forceNextPost;
+
 	// A save based on an older revision than the server's conflicts unless forced; the player is then
 	// asked once whether to overwrite the server's copy (transactions clear askedToOverwriteData first).
 	private void postData(bool force)
 	{
+		forceNextPost |= force;
+		if (postingData > 0)
+		{
+			postingData = 2;
+			return;
+		}
+		postingData = 1;
 		WWWForm form = new WWWForm();
 		form.AddField("access_token", me.calbeviaAccessToken);
 		form.AddField("revision", me.serverRevision);
-		form.AddField("force", force ? 1 : 0);
+		form.AddField("force", forceNextPost ? 1 : 0);
+		forceNextPost = false;
 		form.AddField("data", me.toJSON());
 		NetworkManager.callServerPost("data/save", form, (string res) => {
 			JSONNode json = JSON.Parse(res);
@@ -268,7 +283,18 @@ public class GameState : MonoBehaviour
 				me.serverRevision = json["revision"].AsInt;
 				me.save();
 			}
-		});
+			postNextData();
+		}, postNextData);
+	}
+
+	private void postNextData()
+	{
+		bool again = postingData == 2;
+		postingData = 0;
+		if (again)
+		{
+			postData(false);
+		}
 	}
 
 	public void saveDataToServer(int type, bool send)
@@ -493,6 +519,11 @@ public class GameState : MonoBehaviour
 			if (onLoaded != null)
 			{
 				onLoaded();
+			}
+			// a new session: the ranking that the player joined before is fetched, quietly on an error
+			else if (!RankingManager.instance.hasShownRankingThisSession && me.rankingPortalId != "201")
+			{
+				RankingManager.instance.initRanking(installedFriends, mainScene.rankingMenu.onInitRankingErrorSilent);
 			}
 		});
 	}

@@ -57,8 +57,13 @@ public class PlayerData
 		}
 	}
 
-	public void setCoins(int value) { coins = value; }
-	// refreshes the panels too (MainScene.onCalbeviaClose sets the same value for that)
+	// each refreshes its panel too (MainScene.onCalbeviaClose sets the same diamonds for that)
+	public void setCoins(int value)
+	{
+		coins = value;
+		if (MenuManager.instance != null)
+			MenuManager.instance.updateCoinsAmountDisplay();
+	}
 	public void setDiamond(int value)
 	{
 		diamond = value;

@@ -23,7 +23,7 @@ public class InboxTests : GameTest
 		Assert.Contains("messageText: You got 500 coins!", screen);
 		Assert.Contains("messageText:  sent you energy!", screen);
 		Assert.Equal(2, me.messageDatas.Count);
-		Assert.True(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
+		Assert.Contains("newMessageImage: (picture)", screen);
 
 		screen = Do("tap tickButton");	// the last panel: the energy gift
 		Assert.Equal(4, me.energy);
@@ -34,7 +34,7 @@ public class InboxTests : GameTest
 		Assert.Equal(100, me.coins);
 		Assert.Contains("messageText: No messages.", screen);
 		Assert.Equal("{\"messages\":[]}", Post("inbox/list", "receiver_fbid=1001"));
-		Assert.False(GameState.instance.mainScene.newMessageImage.gameObject.activeSelf);
+		Assert.DoesNotContain("newMessageImage", screen);
 	}
 
 	[Fact]
@@ -53,8 +53,9 @@ public class InboxTests : GameTest
 		Assert.Contains("{\"message_id\":5,\"sender_fbid\":\"1001\",\"message_type\":4,\"data\":0}", Post("inbox/list", "receiver_fbid=2001"));
 		Do("tap tickButton");
 		Assert.Equal(1, me.getAbility(AbilityConfigId.Move));
-		Do("tap tickButton");
+		screen = Do("tap tickButton");
 		Assert.Equal(600, me.coins);
+		Assert.Contains("CoinPanel:\n  amountText: 600\n", screen);
 		screen = Do("tap tickButton");
 		Assert.Equal(diamonds + 30, me.diamond);
 		Assert.Contains("messageText: No messages.", screen);

@@ -45,6 +45,29 @@ public class RankingTests : GameTest
 	}
 
 	[Fact]
+	public void ANewSessionFetchesTheJoinedRankingWithoutConnect()
+	{
+		Post("ranking/join", "portal_id=2001&name=Ann&friend_ids=1001");
+		Post("ranking/score", "portal_id=2001&score=300");
+		ToTheMainScreen();
+		Connect();
+		Post("ranking/join", "portal_id=2003&name=Cy&friend_ids=1001");
+		Post("ranking/score", "portal_id=2003&score=500");
+		Environment.SetEnvironmentVariable("FB_FRIENDS", "2001:Ann,2003:Cy");
+		try {
+			Start(false);
+			Do("tap playButton");
+			string screen = Regex.Replace(Do("wait 3"), @"\s+", " ");
+			Assert.Contains("rankText: 1 nameText: Cy scoreText: 500 rankText: 2 nameText: Ann scoreText: 300 rankText: 3 nameText: 1001 ", screen);
+			Assert.Contains("countdownText: Time left: ", screen);
+			Assert.DoesNotContain("[connectButton]", screen);
+			Assert.True(RankingManager.instance.isRankingDropped);
+		} finally {
+			Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+		}
+	}
+
+	[Fact]
 	public void ABetterScoreIsSavedWhenAMenuOpensAndTheChangedPlaceIsTold()
 	{
 		Post("ranking/join", "portal_id=2001&name=Ann&friend_ids=1001");

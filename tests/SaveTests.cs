@@ -46,6 +46,20 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
+	public void SavesInARowFromThisDeviceDoNotConflict()
+	{
+		Start(true);
+		me.calbeviaAccessToken = "token-cb1001";
+		Do("tap playButton");
+		Do("wait 3");
+		me.setCoins(6000);
+		Do("tap gachaButton");
+		Do("tap coinSpinButton");
+		Assert.DoesNotContain("ConfirmMenu", Do("tap acceptButton"));	// the gacha and the main screen each save
+		Assert.Equal(me.serverRevision, ServerCopy()["revision"].AsInt);
+	}
+
+	[Fact]
 	public void DataTransferSignsInToCalbeviaThenLoadsTheServersCopyAfterAConfirm()
 	{
 		Start(true);

@@ -17,8 +17,7 @@ public class ShopTests : GameTest
 		Do("tap playButton");
 		string screen = Do("tap Move");
 		Assert.Contains("DiamondPanel:\n  amountText: 30\n", screen);
-		Assert.Contains("[Move]\n      inventoryCountText: 1\n", screen);
-		Assert.True(MenuManager.instance.playMenu.abilityButtons[0].tickImage.gameObject.activeSelf);
+		Assert.Contains("[Move]\n    inventoryBg: (picture)\n      inventoryCountText: 1\n    PowerTick: (picture PowerTick)\n", screen);
 
 		screen = Do("tap Move");
 		Assert.Contains("DiamondPanel:\n  amountText: 50\n", screen);

@@ -70,10 +70,11 @@ public class SocialTests : GameTest
 
 		Assert.StartsWith("scene: Main | menus: \n", Do("tap loginButton"));
 		Assert.True(Calbevia.Instance.isOpen);
+		Environment.SetEnvironmentVariable("CALBEVIA_NOTIFY_COUNT", "3");
 		Do("calbevia login");
+		Environment.SetEnvironmentVariable("CALBEVIA_NOTIFY_COUNT", null);
 		Assert.Equal("token-cb1001", me.calbeviaAccessToken);
 		Assert.False(main.gnDiamondSprite.gameObject.activeSelf);
-		Calbevia.Instance.notifyCount = 3;
 		screen = Do("calbevia close");
 		Assert.False(Calbevia.Instance.isOpen);
 		Assert.Contains("gnNotifyLabel: 3", screen);

@@ -24,6 +24,7 @@ public class StartTests : GameTest
 		Do("tap englishBtn");
 		Do("tap playButton");
 		Assert.StartsWith("scene: Game", Do("wait 3"));
+		Assert.Contains("CoinPanel:\n  amountText: 1,000\nDiamondPanel:\n  amountText: 50\n", Do("tap pauseButton"));
 	}
 
 	[Fact]

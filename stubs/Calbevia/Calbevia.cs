@@ -19,7 +19,7 @@ public class Calbevia : MonoBehaviour {
 	public bool isOpen;
 	public GnLoadDataStatus loadServerDataStatus = GnLoadDataStatus.NotLoaded;
 	int count;
-	// unread notices; the platform's side (the host or a test) sets it and the game is told
+	// unread notices (setting CALBEVIA_NOTIFY_COUNT at sign-in); the game is told of each change
 	public int notifyCount {
 		get { return count; }
 		set { count = value; OnNotifyCountUpdateFunc?.Invoke(value); }
@@ -55,10 +55,11 @@ public class Calbevia : MonoBehaviour {
 		OnCloseFunc?.Invoke();
 	}
 
-	// Signs in as setting CALBEVIA_USER (default "cb1001").
+	// Signs in as setting CALBEVIA_USER (default "cb1001"), with CALBEVIA_NOTIFY_COUNT (default 0) unread notices.
 	public void Login() {
 		string user = Environment.GetEnvironmentVariable("CALBEVIA_USER") ?? "cb1001";
 		loadServerDataStatus = GnLoadDataStatus.Loaded;
+		notifyCount = int.Parse(Environment.GetEnvironmentVariable("CALBEVIA_NOTIFY_COUNT") ?? "0");
 		OnLoginFunc?.Invoke("token-" + user);
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the Facebook SDK's FB class: sign-in and friend list from settings (FB_USER_ID,
-// FB_FRIENDS "id:name,id:name"); every callback comes on the next frame.
+// FB_FRIENDS "id:name,id:name"); every callback comes on the next frame. As the SDK keeps its token,
+// a sign-in is kept (facebook.txt under Application.persistentDataPath) and restored by the next Init.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using SimpleJSON;
 using UnityEngine;
 
@@ -9,10 +11,15 @@ public static class FB {
 	public static bool IsInitialized;
 	public static bool IsLoggedIn;
 	public static string UserId;
+	static string session { get { return Path.Combine(Application.persistentDataPath, "facebook.txt"); } }
 
 	public static void Init(Action onInitComplete) {
 		Engine.Post(() => {
 			IsInitialized = true;
+			if (File.Exists(session)) {
+				IsLoggedIn = true;
+				UserId = File.ReadAllText(session);
+			}
 			onInitComplete?.Invoke();
 		});
 	}
@@ -23,6 +30,8 @@ public static class FB {
 		Engine.Post(() => {
 			IsLoggedIn = id.Trim() != "";
 			UserId = IsLoggedIn ? id.Trim() : null;
+			if (IsLoggedIn)
+				File.WriteAllText(session, UserId);
 			callback?.Invoke(IsLoggedIn);
 		});
 	}
