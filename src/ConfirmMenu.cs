@@ -46,8 +46,6 @@ public class ConfirmMenu : Menu {
 	}
 
 	private void onPurchased () {
-		MenuManager.instance.updateCoinsAmountDisplay ();
-		MenuManager.instance.updateDiamondAmountDisplay ();
 		MenuManager.instance.energyPanel.updateEnergyAmountDisplay ();
 		GameState.instance.askedToOverwriteData = false;
 		GameState.instance.saveDataToServer (SaveType.Transaction, true);

@@ -79,8 +79,6 @@ public class GachaMenu : Menu {
 		int level = GameState.instance.me.getGachaLevel (drawn.id);
 		int levelStatusCheck = level == 0 ? 0 : level >= drawn.maxLevel ? 1 : 2;
 
-		MenuManager.instance.updateCoinsAmountDisplay ();
-		MenuManager.instance.updateDiamondAmountDisplay ();
 		GameState.instance.askedToOverwriteData = false;
 		GameState.instance.saveDataToServer (SaveType.Transaction, true);
 

@@ -13,7 +13,6 @@ public class GachaRefundMenu : Menu {
 
 	public void onOkButtonClick () {
 		GameState.instance.me.setDiamond (GameState.instance.me.diamond + REFUND_DIAMONDS);
-		MenuManager.instance.updateDiamondAmountDisplay ();
 		MenuManager.instance.gachaResultMenu.updateDiamondAndCoinPanels ();
 		GameState.instance.askedToOverwriteData = false;
 		GameState.instance.saveDataToServer (SaveType.Transaction, true);

@@ -9,13 +9,12 @@ public class ThanksMenu : Menu {
 	private int amount;
 
 	/// <summary>
-	/// The diamonds are already given by the caller; the panels show the new amount.
+	/// The diamonds are already given by the caller (setDiamond shows the new amount).
 	/// </summary>
 	public void showMenu (ThanksEnum type, int amount) {
 		this.type = type;
 		this.amount = amount;
 		updateLocale ();
-		MenuManager.instance.updateDiamondAmountDisplay ();
 		showMenu ();
 	}
 
