@@ -141,9 +141,9 @@ public static class Host
 	}
 
 	/// <summary>
-	/// The board as the player sees it: a digit is a piece's colour, a letter a special piece
-	/// (its kind's initial), the tutorial's finger (>) and the cells it lights (*) before them; then
-	/// the moves left and the seated customers.
+	/// The board as the player sees it: a digit is a piece's colour, followed by a letter on a special
+	/// piece (its kind's initial), the tutorial's finger (>) and the cells it lights (*) before them;
+	/// then the moves left and the seated customers.
 	/// </summary>
 	static void PrintBoard(StringBuilder screen)
 	{
@@ -153,19 +153,19 @@ public static class Host
 		screen.AppendLine("board (swipe X,Y; y up):");
 		for (int y = gm.boardHeight - 1; y >= 0; y--)
 		{
-			screen.Append("  ").Append(y).Append(" |");
+			StringBuilder row = new StringBuilder("  " + y + " |");
 			for (int x = 0; x < gm.boardWidth; x++)
 			{
 				JSFBoard cell = gm.board[x, y];
 				bool lit = finger != null && cell.isFilled && cell.piece.thisPiece.GetComponent<SpriteRenderer>().sortingOrder == 1;
 				bool pointed = finger != null && cell.isFilled && cell.piece.position.x == finger.position.x && cell.piece.position.y == finger.position.y;
-				screen.Append(pointed ? '>' : lit ? '*' : ' ').Append(!cell.isFilled ? "." : cell.pd.isSpecial ? cell.pd.GetType().Name.Substring(3, 1) : cell.colour.ToString());
+				row.Append(pointed ? '>' : lit ? '*' : ' ').Append(!cell.isFilled ? ". " : cell.colour + (cell.pd.isSpecial ? cell.pd.GetType().Name.Substring(3, 1) : " "));
 			}
-			screen.AppendLine();
+			screen.AppendLine(row.ToString().TrimEnd());
 		}
 		if (finger != null)
 			screen.AppendLine("  (the tutorial's swipe: from > through the * cells)");
-		screen.AppendLine("     " + string.Concat(Enumerable.Range(0, gm.boardWidth).Select(x => " " + x)));
+		screen.AppendLine("     " + string.Concat(Enumerable.Range(0, gm.boardWidth).Select(x => " " + x + " ")).TrimEnd());
 		screen.AppendLine("moves left: " + (gm.GetComponent<JSFWinningConditions>().allowedMoves - gm.moves));
 		for (int i = 0; i < 4; i++)
 		{

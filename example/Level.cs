@@ -127,7 +127,6 @@ public static class Level
 		Func<AbilityConfigId, GameObject> powerUp = id => play.abilityButtons.First(b => b.abilityConfigId == id).gameObject;
 		object[] fields = {
 			"00", "playButton", start.playButton.gameObject,
-			"01", "interactableGO", seats.Find("cPlaceHolder0").gameObject,
 			"01", "numberOfUniqueCharBeforeGacha", 4, // a new player's customers
 			"02", "interactableGO", game.uiPanel.transform.Find("pauseButton").gameObject,
 			"04", "prevTarget", customer,
@@ -174,6 +173,8 @@ public static class Level
 				if (type.GetField("nextButtonGO") != null)
 					type.GetField("nextButtonGO").SetValue(page, next.gameObject);
 			}
+			if (id == "01") // its tap after the curtain: a button of its own, which no later job taps
+				((TutorialPart_01)page).interactableGO = Add<Button>(page.gameObject, "curtainButton").gameObject;
 			if (type.GetField("skipButtonText") != null)
 				Add<Button>(page.gameObject, "skipButton").onClick.AddPersistentListener(page, "inGameSkipButtonPressed");
 			if (type.GetField("fingerPointer") != null)

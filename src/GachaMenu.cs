@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -60,16 +62,19 @@ public class GachaMenu : Menu {
 
 	/// <summary>
 	/// Draws a customer, a common one more often (weight 6 - rarity), and shows the result; a
-	/// diamond spin can be spun again at the diamond price.
+	/// diamond spin can be spun again at the diamond price. While the tutorial runs, its free spin
+	/// draws among the customers not yet unlocked, so it brings a new one.
 	/// </summary>
 	private void spin (bool diamondSpin) {
+		List<GachaConfig> configs = GachaCollection.gachaConfigs.Values
+			.Where (config => !TutorialManager.instance.tutorialActive || GameState.instance.me.getGachaLevel (config.id) == 0).ToList ();
 		int total = 0;
-		foreach (GachaConfig config in GachaCollection.gachaConfigs.Values) {
+		foreach (GachaConfig config in configs) {
 			total += 6 - config.rarity;
 		}
 		int pick = Random.Range (0, total);
 		GachaConfig drawn = null;
-		foreach (GachaConfig config in GachaCollection.gachaConfigs.Values) {
+		foreach (GachaConfig config in configs) {
 			drawn = config;
 			pick -= 6 - config.rarity;
 			if (pick < 0) {

@@ -140,20 +140,21 @@ public class GamePlaySceneManager : MonoBehaviour
 		customer.basicStart();
 	}
 
-	// Each piece of the chain flies to the targeted customer and feeds it the chain's length.
-	void onChainMatched(List<JSFBoard> chain)
+	// Each piece the swipe clears (the chain's, then what its specials clear, which take the special
+	// path) flies to the targeted customer and feeds it the chain's length.
+	void onChainMatched(List<JSFBoard> cleared, int chainLength)
 	{
 		GameObject seat = gm.stmPlaceHolder;
-		seat.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage += chain.Count;
-		for (int i = 0; i < chain.Count; i++) {
+		seat.transform.Find("Customer(Clone)").GetComponent<NormalCustomerClass>().pendingDamage += cleared.Count;
+		for (int i = 0; i < cleared.Count; i++) {
 			GameObject sushi = Instantiate(flyingSushiPrefab);
 			sushi.transform.SetParent(transform, false);
-			sushi.transform.position = chain[i].piece.position;
-			sushi.GetComponent<SpriteRenderer>().sprite = chain[i].piece.thisPiece.GetComponent<SpriteRenderer>().sprite;
+			sushi.transform.position = cleared[i].piece.position;
+			sushi.GetComponent<SpriteRenderer>().sprite = cleared[i].piece.thisPiece.GetComponent<SpriteRenderer>().sprite;
 			SushiToMouthScript stm = sushi.GetComponent<SushiToMouthScript>();
 			stm.placeHolderTarget = seat;
-			stm.scoreForThisPiece = chain.Count;
-			stm.checkSpecialPiece = chain[i].pd.isSpecial;
+			stm.scoreForThisPiece = chainLength;
+			stm.checkSpecialPiece = i >= chainLength || cleared[i].pd.isSpecial;
 			stm.startSendingSushi(i);
 		}
 		chainBox.GetComponent<Animator>().Play("ComboBox 1");

@@ -27,12 +27,21 @@ public class RoundTests : GameTest
 	/// <summary>A returning player (with only these customers when given) in a game.</summary>
 	static string Play(params string[] customers)
 	{
+		return Play(new string[0], customers);
+	}
+
+	/// <summary>The same, with these power-ups bought in the play menu.</summary>
+	static string Play(string[] powerUps, params string[] customers)
+	{
 		Start(true);
+		me.setDiamond(500);
 		foreach (string id in customers.Length > 0 ? GachaCollection.gachaConfigs.Keys.ToArray() : new string[0])
 			me.setGachaLevel(id, customers.Contains(id) ? 1 : 0);
 		Do("tap playButton");
 		Do("wait 3");
 		Do("tap playButton");
+		foreach (string powerUp in powerUps)
+			Do("tap " + powerUp);
 		Do("tap playButton");
 		return Do("wait 3");
 	}
@@ -90,22 +99,15 @@ public class RoundTests : GameTest
 		Assert.NotEqual(first, Customer(0));
 		Assert.Equal("Customers/c03", GameState.instance.gameScene.gamePlaySceneManager.customersLeftImages.Single());
 		Assert.Equal(1, gm.moves);
+
+		Swipe(7);	// the largest threshold reached: an area bomb
+		Assert.IsType<JSFBombPiece>(gm.board[0, 6].pd);
 	}
 
 	[Fact]
 	public void PowerUpsTakeEffectAtTheStartAndBombCustomersSendAPowerOrb()
 	{
-		Start(true);
-		me.setDiamond(500);
-		foreach (string id in GachaCollection.gachaConfigs.Keys)
-			me.setGachaLevel(id, id == "G06" ? 1 : 0);
-		Do("tap playButton");
-		Do("wait 3");
-		Do("tap playButton");
-		foreach (string powerUp in new[] { "Move", "BonusCoin", "AreaBomb" })
-			Do("tap " + powerUp);
-		Do("tap playButton");
-		Do("wait 3");
+		Play(new[] { "Move", "BonusCoin", "AreaBomb" }, "G06");
 		Assert.Equal(-5, gm.moves);
 		Assert.IsType<JSFBombPiece>(gm.board.Cast<JSFBoard>().Single(c => c.pd.isSpecial).pd);
 
@@ -114,6 +116,32 @@ public class RoundTests : GameTest
 		Assert.Equal(2 * 220, GameState.instance.gameScene.gamePlaySceneManager.score);
 		Do("wait 3");
 		Assert.Equal(2, Specials());
+	}
+
+	/// <summary>The special of that kind and two plain neighbours of it, made its colour plus shift.</summary>
+	static JSFBoard[] ChainFrom<T>(int shift)
+	{
+		JSFBoard special = gm.board.Cast<JSFBoard>().Single(c => c.pd is T);
+		JSFBoard[] chain = gm.board.Cast<JSFBoard>().Where(c => !c.pd.isSpecial && System.Math.Abs(c.x - special.x) <= 1 && System.Math.Abs(c.y - special.y) <= 1)
+			.Take(2).Prepend(special).ToArray();
+		chain[1].colour = chain[2].colour = (special.colour + shift) % 5;
+		return chain;
+	}
+
+	[Fact]
+	public void WhatABombClearsFeedsTheTargetAndTheWildCardJoinsAChainOfAnyColour()
+	{
+		Play(new[] { "AreaBomb", "WildCard" }, "G10");
+		JSFBoard[] chain = ChainFrom<JSFBombPiece>(0);
+		Assert.Contains(" " + chain[0].colour + "B", Do("screen"));
+		int area = gm.board.Cast<JSFBoard>().Count(c => System.Math.Abs(c.x - chain[0].x) <= 1 && System.Math.Abs(c.y - chain[0].y) <= 1);
+		Do("swipe" + string.Concat(chain.Select(c => " " + c.x + "," + c.y)));
+		Do("wait 3");
+		Assert.Equal(32 - 3 * area, Customer(0).life);	// each piece cleared feeds the chain's length
+
+		chain = ChainFrom<JSFRainbowPiece>(1);
+		Do("swipe" + string.Concat(chain.Select(c => " " + c.x + "," + c.y)));
+		Assert.Equal(2, gm.moves);
 	}
 
 	[Fact]

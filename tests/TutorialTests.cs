@@ -51,8 +51,8 @@ public class TutorialTests : GameTest
 	[Fact]
 	public void ANewPlayerWalksEveryPageOnceFromTheStartToTheEnd()
 	{
-		Assert.Contains("TutorialPart_01:\n  [cPlaceHolder0]\n", ToTheFirstGame());
-		Assert.Contains("speechText: Welcome to the sushi bar!", Step("tap cPlaceHolder0"));
+		Assert.Contains("TutorialPart_01:\n  [curtainButton]\n", ToTheFirstGame());
+		Assert.Contains("speechText: Welcome to the sushi bar!", Step("tap curtainButton"));
 		for (int i = 0; i < 3; i++)
 			Step("tap nextButton");
 		Assert.Contains("menus: CharacterInfoMenu\n", Do("screen"));
@@ -61,7 +61,7 @@ public class TutorialTests : GameTest
 			Step("tap nextButton");
 
 		// the guided swipes: the finger's cell (>) and the lit ones (*) share a colour
-		Assert.Contains(" 3 | 1 4>4*4*4 4 3\n", Do("screen"));
+		Assert.Contains(" 3 | 1  4 >4 *4 *4  4  3\n", Do("screen"));
 		Step("swipe 2,3 3,3 4,3");
 		Assert.Contains("Great! Longer chains feed more.", Step("wait 3"));
 		Step("tap nextButton");
@@ -73,6 +73,7 @@ public class TutorialTests : GameTest
 		Step("tap nextButton");
 		Step("swipe 6,5 6,4 6,3 5,3 5,2 4,1 3,1");
 		Assert.Contains("Chain a bomb to set it off!", Step("wait 3"));
+		Assert.IsType<JSFHorizontalPiece>(gm.board[3, 1].pd);
 		Step("tap nextButton");
 		Step("swipe 1,2 2,2 3,3");
 		Assert.Contains("Well done! Feed everyone", Step("wait 3"));
@@ -88,12 +89,14 @@ public class TutorialTests : GameTest
 		Step("tap gachaButton");
 		Step("tap nextButton");
 		Assert.Contains("[coinSpinButton]\n    coinSpinButtonText: FREE", Step("tap nextButton"));
-		int coins = me.coins, levels = GachaCollection.gachaConfigs.Keys.Sum(id => me.getGachaLevel(id));
+		foreach (string id in GachaCollection.gachaConfigs.Keys.Where(id => id != "G07" && me.getGachaLevel(id) == 0))
+			me.setGachaLevel(id, 1);	// the free spin can only bring Maki Mia, the one left
+		int coins = me.coins;
 		Assert.Contains("menus: GachaMenu > GachaResultMenu\n", Step("tap coinSpinButton"));
 		Step("wait 1");
 		Assert.Contains("You got a new customer!", Step("tap acceptButton"));
 		Assert.Equal(coins, me.coins);
-		Assert.Equal(levels + 1, GachaCollection.gachaConfigs.Keys.Sum(id => me.getGachaLevel(id)));
+		Assert.Equal(1, me.getGachaLevel("G07"));
 		for (int i = 0; i < 4; i++)
 			Step("tap nextButton");
 		Assert.Contains("Close this and start playing!\n  [closeButton]", Do("screen"));
@@ -127,7 +130,7 @@ public class TutorialTests : GameTest
 	public void TheInGameSkipHandsTheGameBackAndTheTutorialGoesOnAtItsResults()
 	{
 		ToTheFirstGame();
-		Step("tap cPlaceHolder0");
+		Step("tap curtainButton");
 		Assert.DoesNotContain("TutorialPart_", Step("tap skipButton"));
 		Assert.True(TutorialManager.instance.isSkipped);
 		Assert.Contains("TutorialPart_20:\n", PlayOut());
@@ -143,6 +146,7 @@ public class TutorialTests : GameTest
 		me.save();
 		Assert.Contains("Bombs clear lots of sushi!", ToTheFirstGame());
 		Step("tap nextButton");
+		Assert.DoesNotContain("TutorialPart_", Step("tap cPlaceHolder0"));	// page 01's tap is gone with it
 		PlayOut();
 		Step("tap continueButton");
 		Step("wait 4");

@@ -118,7 +118,8 @@ public class JSFGameManager : MonoBehaviour {
 	public JSFGameState gameState;
 	public GameObject powerOrbEffect;
 	public GameObject stmPlaceHolder;
-	public Action<List<JSFBoard>> onChainMatched;
+	// every cell the swipe clears (the chain's first, then what its specials clear) and the chain's length
+	public Action<List<JSFBoard>, int> onChainMatched;
 
 	JSFPieceDefinition normalPiece;
 
@@ -161,28 +162,33 @@ public class JSFGameManager : MonoBehaviour {
 		c.piece.thisPiece = go;
 	}
 
-	// Plays a chain of cells; false (and nothing changes) when the chain is not a valid move.
+	// Plays a chain of cells of one colour, which a rainbow piece joins whatever its own; false (and
+	// nothing changes) when the chain is not a valid move.
 	public bool swipe(List<JSFBoard> chain) {
 		JSFWinningConditions wc = GetComponent<JSFWinningConditions>();
 		if (gameState != JSFGameState.Playing || isPauseGame || !canMove || wc.isGameOver || chain.Count < minSwipeMatch) return false;
+		JSFBoard coloured = chain.Find(c => c.isFilled && !(c.pd is JSFRainbowPiece)) ?? chain[0];
 		for (int i = 0; i < chain.Count; i++) {
 			JSFBoard c = chain[i];
-			if (!c.isFilled || c.colour != chain[0].colour || chain.IndexOf(c) != i) return false;
+			if (!c.isFilled || c.colour != coloured.colour && !(c.pd is JSFRainbowPiece) || chain.IndexOf(c) != i) return false;
 			if (i == 0 && c.piece.thisPiece.GetComponent<JSFPieceTracker>().lockAllControls) return false;
 			if (i > 0 && (Math.Abs(c.x - chain[i - 1].x) > 1 || Math.Abs(c.y - chain[i - 1].y) > 1)) return false;
 		}
 
 		moves++;
-		if (onChainMatched != null) onChainMatched(chain);
+		foreach (JSFBoard c in chain) c.colour = coloured.colour;	// a rainbow takes the chain's colour
 
-		// The special the chain makes: the largest threshold it reaches.
-		JSFPieceDefinition made = null;
+		// The special the chain makes: the one with the largest threshold the chain reaches, unless the
+		// lowest threshold is set below the shortest swipe (as a lesson does): that one comes with every chain.
 		Transform pm = transform.Find("PiecesManager");
 		JSFPieceDefinition[] specials = { pm.GetComponent<JSFVerticalPiece>(), pm.GetComponent<JSFHorizontalPiece>(),
 			pm.GetComponent<JSFBombPiece>(), pm.GetComponent<JSFRainbowPiece>(), pm.GetComponent<JSFSpecialFive>() };
+		JSFPieceDefinition made = null, lowest = specials[0];
 		foreach (JSFPieceDefinition d in specials) {
+			if (d.minChainAppear < lowest.minChainAppear) lowest = d;
 			if (chain.Count >= d.minChainAppear && (made == null || d.minChainAppear > made.minChainAppear)) made = d;
 		}
+		if (lowest.minChainAppear < minSwipeMatch) made = lowest;
 
 		// The chain, plus what each special in it (and in what it clears) clears.
 		List<JSFBoard> cleared = new List<JSFBoard>(chain);
@@ -194,6 +200,7 @@ public class JSFGameManager : MonoBehaviour {
 			StartCoroutine(destroyLater(anim));
 			cleared[i].pd.clearFrom(this, cleared[i], cleared);
 		}
+		if (onChainMatched != null) onChainMatched(cleared, chain.Count);
 
 		JSFBoard last = chain[chain.Count - 1];
 		foreach (JSFBoard c in cleared) {
