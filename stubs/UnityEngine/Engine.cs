@@ -215,7 +215,7 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input {
 		public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
