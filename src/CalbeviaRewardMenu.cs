@@ -104,7 +104,7 @@ public class CalbeviaRewardMenu : Menu {
 		Calbevia.Instance.pnlMain.DisplayFreeGcoins ();
 	}
 
-	public void updateLocale () {
+	public override void updateLocale () {
 		loginButtonText.text = Language.Get("LOGIN");
 		closeButtonText.text = Language.Get("NO_THANKS");
 		continueButtonText.text = Language.Get ("CLOSE");

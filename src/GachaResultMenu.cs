@@ -176,7 +176,7 @@ public class GachaResultMenu : Menu {
 			spinAgainButton.SetActive (true);
 			spinAgainButton.GetComponent<Button> ().interactable = false;
 			Color temp = spinAgainButton.GetComponent<Image> ().color;
-			temp = new Color (100f, 100f, 100f, 0.7f);
+			temp = new Color (100f / 255f, 100f / 255f, 100f / 255f, 0.7f);
 			spinAgainButton.GetComponent<Image> ().color = temp;
 			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (5000);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image> ().sprite = coinImage;
@@ -200,7 +200,7 @@ public class GachaResultMenu : Menu {
 			shareButton.SetActive (true);
 			shareButton.GetComponent<Button> ().interactable = false;
 			Color tempcolor = shareButton.GetComponent<Image> ().color;
-			tempcolor = new Color (100f, 100f, 100f, 0.7f);
+			tempcolor = new Color (100f / 255f, 100f / 255f, 100f / 255f, 0.7f);
 			shareButton.GetComponent<Image> ().color = tempcolor;
 
 			spinAgainButton.SetActive (true);
@@ -361,7 +361,7 @@ public class GachaResultMenu : Menu {
 
     }
 
-    public void updateLocale () {
+    public override void updateLocale () {
 		upLevelText.text = Language.Get("LEVEL_UP") + "!";
 		newText.text = Language.Get("NEW");
 		acceptButtonText.text = Language.Get("CONTINUE");

@@ -63,7 +63,7 @@ public class LoadingMenu : Menu {
 	/// <summary>
 	/// Korean has its own background; every other locale uses the English one.
 	/// </summary>
-	public void updateLocale () {
+	public override void updateLocale () {
 		LocaleConfigId localeConfigId = GameState.instance.me.localeConfigId;
 		switch (localeConfigId) {
 		case LocaleConfigId.Korean:

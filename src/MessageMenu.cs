@@ -48,6 +48,7 @@ public class MessageMenu : Menu {
 			messageText.text = Language.Get ("CONNECTION_TIMEOUT_MSG");
 			messageText.gameObject.SetActive (true);
 		}
+		scrollRect.enabled = true;
 		MenuManager.instance.blockerHideAll (false);
 	}
 

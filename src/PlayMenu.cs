@@ -212,7 +212,7 @@ public class PlayMenu : Menu
 		closeMenu("MenuHideAnimation");
 	}
 	
-	public void updateLocale()
+	public override void updateLocale()
 	{
 		shopTitleText.text = Language.Get("SHOPTITLE");
 		

@@ -24,7 +24,8 @@ public class TutorialPart_02 : TutorialPage {
 	{
 		if(canClose)
 		{
-			interactableGO.transform.SetParent (originalParentGO.transform);
+			// closed before the wait ends, the button was never lifted
+			if (originalParentGO != null) { interactableGO.transform.SetParent (originalParentGO.transform); }
 			canClose = false;
 			this.gameObject.SetActive(false);
 			if (onHidePageFunc != null) { onHidePageFunc(this); }

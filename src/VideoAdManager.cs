@@ -52,7 +52,11 @@ public class VideoAdManager : MonoBehaviour
             Vungle.onAdViewedEvent += OnVungleAdViewed;
 
             string adId = string.Empty;
+#if UNITY_IOS
+            adId = unityAdsIosAdId;
+#else
             adId = unityAdsAndroidAdId;
+#endif
 
             Advertisement.Initialize(adId, false);
         }

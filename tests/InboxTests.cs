@@ -70,6 +70,7 @@ public class InboxTests : GameTest
 			string screen = Do("tap messageButton");
 			Assert.Contains("messageText: Connection timed out. Try again.", screen);
 			Assert.False(MenuManager.instance.isHidingAll);
+			Assert.True(MenuManager.instance.messageMenu.scrollRect.enabled);
 
 			// once messages were loaded, a timeout shows the error menu instead
 			GameServer.Start(ServerPort);

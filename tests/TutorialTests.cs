@@ -112,10 +112,12 @@ public class TutorialTests : GameTest
 		Assert.Contains("[playButton] (off)", screen);
 		Assert.Contains("[playButton]\n    playButtonText: Play", Step("tap HorBomb"));
 		Step("tap playButton");
-		Assert.Contains("TutorialPart_02:\n  [pauseButton]", Step("wait 4"));
+		while (!TutorialManager.instance.tPList.OfType<TutorialPart_02>().First().gameObject.activeSelf)
+			Engine.Step(0.1f);
+		Assert.Contains("TutorialPart_02:\n", Step("screen"));
 		Assert.Equal(2, gm.board.Cast<JSFBoard>().Count(c => c.pd.isSpecial));
-		Step("tap pauseButton");
-		Step("tap continueButton");
+		Step("tap pauseButton");	// before the page has lifted its button
+		Assert.Contains("  [pauseButton]\nboard", Step("tap continueButton"));
 		Assert.Contains("TutorialPart_10:\n", PlayOut());
 		Step("tap continueButton");
 		Assert.StartsWith("scene: Main", Step("wait 4"));
