@@ -112,10 +112,10 @@ public class GameScene : Scene {
 	}
 
 	public void onBoughtDiamond(string itemId){
-		IAPConfigId tempId = IAPCollection.GetIAPConfigId(itemId);
-		GameState.instance.me.setDiamond(GameState.instance.me.diamond + IAPCollection.iapConfigs[tempId].diamondValue);
+		IAPConfigId iapConfigId = IAPCollection.GetIAPConfigId(itemId);
+		GameState.instance.me.setDiamond(GameState.instance.me.diamond + IAPCollection.iapConfigs[iapConfigId].diamondValue);
 		MenuManager.instance.buyDiamondMenu.updateAdsText();
-		MenuManager.instance.thanksMenu.showMenu(ThanksEnum.ReceiveDiamonds, IAPCollection.iapConfigs[tempId].diamondValue);
+		MenuManager.instance.thanksMenu.showMenu(ThanksEnum.ReceiveDiamonds, IAPCollection.iapConfigs[iapConfigId].diamondValue);
 		GameState.instance.askedToOverwriteData = false;
 		GameState.instance.saveDataToServer();
 	}

@@ -229,9 +229,9 @@ public class MenuManager : MonoBehaviour
     /// isHidingAll. With false, re-shows the top stacked menu if there is one, otherwise removes
     /// the blocker entirely.
     /// </summary>
-    public void blockerHideAll(bool isTrue, bool showLoadingText = true)
+    public void blockerHideAll(bool isHide, bool showLoadingText = true)
     {
-        if (isTrue)
+        if (isHide)
         {
             isHidingAll = true;
             blocker.hideAll(showLoadingText);

@@ -67,12 +67,12 @@ public class MessageMenu : Menu {
 		messagePanelList.Clear ();
 		MenuManager.instance.blockerHideAll (false);
 		foreach (KeyValuePair<int, MessageData> pair in messageDatas) {
-			GameObject obj = Instantiate (messagePanelPrefab);
-			obj.transform.SetParent (panelContainer.transform);
+			GameObject panelObject = Instantiate (messagePanelPrefab);
+			panelObject.transform.SetParent (panelContainer.transform);
 			// Parenting without false may rescale the instance to keep its world size, so the
 			// local scale is reset to 1.
-			obj.transform.localScale = new Vector3 (1f, 1f, 1f);
-			MessagePanel panel = obj.GetComponent<MessagePanel> ();
+			panelObject.transform.localScale = new Vector3 (1f, 1f, 1f);
+			MessagePanel panel = panelObject.GetComponent<MessagePanel> ();
 			panel.init (pair.Key, pair.Value);
 			messagePanelList.Add (panel);
 		}

@@ -489,14 +489,14 @@ public class NormalCustomerClass : MonoBehaviour {
 	/// </summary>
 	public virtual void verBombAbility () {
 
-		GameObject jsfGameMgr = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
+		GameObject piecesManager = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
 
 		for (int i = 0; i < numOfAbility; i++) {
 			JSFBoard selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			while (selected.pd.isSpecial) {
 				selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			}
-			setPowerOrb (selected, jsfGameMgr.GetComponent<JSFVerticalPiece>());
+			setPowerOrb (selected, piecesManager.GetComponent<JSFVerticalPiece>());
 
 		}
 	}
@@ -504,50 +504,50 @@ public class NormalCustomerClass : MonoBehaviour {
 
 	public virtual void horBombAbility () {
 
-		GameObject jsfGameMgr = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
+		GameObject piecesManager = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
 		for (int i = 0; i < numOfAbility; i++) {
 			JSFBoard selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			while (selected.pd.isSpecial) {
 				selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			}
-			setPowerOrb (selected, jsfGameMgr.GetComponent<JSFHorizontalPiece>());
+			setPowerOrb (selected, piecesManager.GetComponent<JSFHorizontalPiece>());
 
 		}
 	}
 	public virtual void areaBombAbility () {
 
-		GameObject jsfGameMgr = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
+		GameObject piecesManager = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
 
 		for (int i = 0; i < numOfAbility; i++) {
 			JSFBoard selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			while (selected.pd.isSpecial) {
 				selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			}
-			setPowerOrb (selected, jsfGameMgr.GetComponent<JSFBombPiece>());
+			setPowerOrb (selected, piecesManager.GetComponent<JSFBombPiece>());
 
 		}
 	}
 	public virtual void wildCardAbility () {
 		
-		GameObject jsfGameMgr = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
+		GameObject piecesManager = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
 		for (int i = 0; i < numOfAbility; i++) {
 			JSFBoard selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			while (selected.pd.isSpecial) {
 				selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			}
-			setPowerOrb (selected, jsfGameMgr.GetComponent<JSFRainbowPiece>());
+			setPowerOrb (selected, piecesManager.GetComponent<JSFRainbowPiece>());
 
 		}
 	}
 	public virtual void colorBombAbility () {
 
-		GameObject jsfGameMgr = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
+		GameObject piecesManager = transform.parent.parent.Find ("GameManagerPanel/PiecesManager").gameObject;
 		for (int i = 0; i < numOfAbility; i++) {
 			JSFBoard selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			while (selected.pd.isSpecial) {
 				selected = gm.gameObject.GetComponent <JSFWinningConditions> ().getRandomBoard ();
 			}
-			setPowerOrb (selected, jsfGameMgr.GetComponent<JSFSpecialFive>());
+			setPowerOrb (selected, piecesManager.GetComponent<JSFSpecialFive>());
 
 		}
 	}

@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 public class TutorialPage: MonoBehaviour {
-	public delegate void OnShowPage(TutorialPage menu);
+	public delegate void OnShowPage(TutorialPage page);
 	public OnShowPage onShowPageFunc;
 
-	public delegate void OnHidePage(TutorialPage menu);
+	public delegate void OnHidePage(TutorialPage page);
 	public OnHidePage onHidePageFunc;
 	public JSFGameManager gm { get { return JSFUtils.gm; } }
 	int skipGamePlayIndex = 13;
