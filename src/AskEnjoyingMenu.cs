@@ -25,7 +25,7 @@ public class AskEnjoyingMenu : Menu
 
         closeMenu("MenuHideAnimation");
         GameState.instance.askedToOverwriteData = false;
-        GameState.instance.saveDataToServer(1, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Transaction, true); //Only 1 time
 
         Application.OpenURL("market://details?id=com.example.game");
         GameState.instance.me.setShowRewardMsgForRating(2);
@@ -45,7 +45,7 @@ public class AskEnjoyingMenu : Menu
     {
         GameState.instance.me.setIsAskRating(1);
         closeMenu("MenuHideAnimation");
-        GameState.instance.saveDataToServer(0, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Normal, true); //Only 1 time
     }
 
     public override void updateLocale()

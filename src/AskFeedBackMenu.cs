@@ -27,7 +27,7 @@ public class AskFeedBackMenu : Menu
         GameState.instance.me.setDiamond(GameState.instance.me.diamond + 200);
         GameState.instance.me.setEnergy(GameState.instance.me.energyCapacity);
         GameState.instance.askedToOverwriteData = false;
-        GameState.instance.saveDataToServer(1, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Transaction, true); //Only 1 time
         closeMenu("MenuHideAnimation");
 
         SendEmail("support@studio.example", emailSubject, emailBody);
@@ -39,7 +39,7 @@ public class AskFeedBackMenu : Menu
     {
         GameState.instance.me.setIsAskRating(1);
         closeMenu("MenuHideAnimation");
-        GameState.instance.saveDataToServer(0, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Normal, true); //Only 1 time
     }
 
     public void backCloseMenu()

@@ -16,7 +16,7 @@ public class AskRatingMenu : Menu
 
     /// <summary>
     /// The asked flag and reward are applied, and askedToOverwriteData cleared, before
-    /// saveDataToServer(1, true), so the save already includes them.
+    /// saveDataToServer(SaveType.Transaction, true), so the save already includes them.
     /// </summary>
     public void onRateButtonClick()
     {
@@ -27,7 +27,7 @@ public class AskRatingMenu : Menu
         closeMenu("MenuHideAnimation");
 
         GameState.instance.askedToOverwriteData = false;
-        GameState.instance.saveDataToServer(1, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Transaction, true); //Only 1 time
 
         Application.OpenURL("market://details?id=com.example.game");
         GameState.instance.me.setShowRewardMsgForRating(2);
@@ -38,7 +38,7 @@ public class AskRatingMenu : Menu
     {
         GameState.instance.me.setIsAskRating(1);
         closeMenu("MenuHideAnimation");
-        GameState.instance.saveDataToServer(0, true); //Only 1 time
+        GameState.instance.saveDataToServer(SaveType.Normal, true); //Only 1 time
     }
 
     /// <summary>

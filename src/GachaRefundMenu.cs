@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// the spin's diamonds come back.
 /// </summary>
 public class GachaRefundMenu : Menu {
-	public const int REFUND_DIAMONDS = 200;
+	public const int REFUND_DIAMONDS = GachaMenu.DIAMOND_SPIN_COST;
 
 	public Text titleText;
 	public Text messageText;

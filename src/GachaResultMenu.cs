@@ -85,10 +85,10 @@ public class GachaResultMenu : Menu {
 	/// </summary>
 	public void showMenu (string gachaConfigId, bool isByGachaMenu, OnUnlockGachaDelegate onUnlockGachaDelegate, OnUnlockTypeGachaDelegate onUnlockTypeGachaDelegate, bool diamondSpin, int levelStatusCheck) {
 		if (diamondSpin) {
-			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (200);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (GachaMenu.DIAMOND_SPIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image> ().sprite = diamondImage;
 		} else {
-			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (5000);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (GachaMenu.COIN_SPIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image> ().sprite = coinImage;
 		}
 
@@ -178,7 +178,7 @@ public class GachaResultMenu : Menu {
 			Color temp = spinAgainButton.GetComponent<Image> ().color;
 			temp = new Color (100f / 255f, 100f / 255f, 100f / 255f, 0.7f);
 			spinAgainButton.GetComponent<Image> ().color = temp;
-			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (5000);
+			transform.Find ("ReSpinButton/Text").GetComponent<Text> ().text = GameUtil.formatInteger (GachaMenu.COIN_SPIN_COST);
 			transform.Find ("ReSpinButton/Image").GetComponent<Image> ().sprite = coinImage;
 			
 		} else {//status spin

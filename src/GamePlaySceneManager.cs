@@ -174,7 +174,7 @@ public class GamePlaySceneManager : MonoBehaviour
 		GameState.instance.lastCoinsGained = score;
 		me.setCoins(me.coins + score);
 		me.playCount++;
-		GameState.instance.saveDataToServer(0, true);
+		GameState.instance.saveDataToServer(SaveType.Normal, true);
 
 		// the in-game skip passed the rest of the first game's lessons: the tutorial goes on at its results
 		TutorialManager tutorial = TutorialManager.instance;

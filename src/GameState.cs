@@ -297,11 +297,6 @@ public class GameState : MonoBehaviour
 		}
 	}
 
-	public void saveDataToServer(int type, bool send)
-	{
-		saveDataToServer((SaveType)type, send);
-	}
-
 	// the server's copy that the data transfer loaded, until the player confirms
 	private PlayerData serverData;
 

@@ -32,27 +32,27 @@ public class MessagePanel : MonoBehaviour
 	private void acceptEnergy()
 	{
 		GameState.instance.me.setEnergy(GameState.instance.me.energy + 1);
-		GameState.instance.saveDataToServer(0, true);
+		GameState.instance.saveDataToServer(SaveType.Normal, true);
 	}
 	
 	private void acceptDiamonds()
 	{
 		GameState.instance.me.setDiamond(GameState.instance.me.diamond + messageData.data);
 		GameState.instance.askedToOverwriteData = false;
-		GameState.instance.saveDataToServer(1, true);
+		GameState.instance.saveDataToServer(SaveType.Transaction, true);
 	}
 	
 	private void acceptCoins()
 	{
 		GameState.instance.me.setCoins(GameState.instance.me.coins + messageData.data);
-		GameState.instance.saveDataToServer(0, true);
+		GameState.instance.saveDataToServer(SaveType.Normal, true);
 	}
 	
 	private void acceptAbility()
 	{
 		AbilityConfigId abilityConfigId = (AbilityConfigId) messageData.data;
 		GameState.instance.me.setAbility(abilityConfigId, GameState.instance.me.getAbility(abilityConfigId) + 1);
-		GameState.instance.saveDataToServer(0, true);
+		GameState.instance.saveDataToServer(SaveType.Normal, true);
 	}
 	
 	private void sendEnergyMessage()
@@ -60,7 +60,7 @@ public class MessagePanel : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField("sender_fbid", GameState.instance.me.portalId);
 		form.AddField("receiver_fbid", messageData.friendId);
-		form.AddField("message_type", 4);
+		form.AddField("message_type", (int)MessageDataType.ENERGY_ACCEPT);
 		form.AddField("data", 0);
 		NetworkManager.callServerPost("inbox/send", form, sendAgreeToHelpMessageCB, null);
 	}

@@ -76,7 +76,7 @@ public class PlayMenu : Menu
 				abilityButton.setInventoryCount(tempAbilityCount - 1);
 				
 				GameState.instance.askedToOverwriteData = false;
-				GameState.instance.saveDataToServer(1, true);
+				GameState.instance.saveDataToServer(SaveType.Transaction, true);
 			}
 		}
 		else
@@ -98,7 +98,7 @@ public class PlayMenu : Menu
 					abilityButton.setInventoryCount(1);
 					
 					GameState.instance.askedToOverwriteData = false;
-					GameState.instance.saveDataToServer(1, true);
+					GameState.instance.saveDataToServer(SaveType.Transaction, true);
 				}
 				else //if not open buy diamond
 				{
@@ -151,7 +151,7 @@ public class PlayMenu : Menu
 					GameState.instance.me.setAbility(kvp.Key, GameState.instance.me.getAbility(kvp.Key) - 1);
 				}
 			}
-			GameState.instance.saveDataToServer(0, true);
+			GameState.instance.saveDataToServer(SaveType.Normal, true);
 			
 			GameState.instance.goToScene(GameState.instance.gameScene);
 		}
@@ -206,7 +206,7 @@ public class PlayMenu : Menu
 		if (saveData)
 		{
 			GameState.instance.askedToOverwriteData = false;
-			GameState.instance.saveDataToServer(1, true);
+			GameState.instance.saveDataToServer(SaveType.Transaction, true);
 		}
 		
 		closeMenu("MenuHideAnimation");
