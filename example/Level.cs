@@ -173,7 +173,7 @@ public static class Level
 				if (type.GetField("nextButtonGO") != null)
 					type.GetField("nextButtonGO").SetValue(page, next.gameObject);
 			}
-			if (id == "01") // its tap after the curtain: a button of its own, which no later job taps
+			if (id == "01") // its tap after the curtain: a button of its own
 				((TutorialPart_01)page).interactableGO = Add<Button>(page.gameObject, "curtainButton").gameObject;
 			if (type.GetField("skipButtonText") != null)
 				Add<Button>(page.gameObject, "skipButton").onClick.AddPersistentListener(page, "inGameSkipButtonPressed");

@@ -26,7 +26,7 @@ public class LoadingMenu : Menu {
 
 		loadingTips.Add("LOADING_TIP_8");
 
-		// Math.Range with ints excludes the upper bound, so with these 9 keys the index runs from
+		// Random.Range with ints excludes the upper bound, so with these 9 keys the index runs from
 		// 0 to 8.
 		loadingTips.Add ("LOADING_TIP_12");
 

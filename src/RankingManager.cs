@@ -44,7 +44,7 @@ public class RankingManager : MonoBehaviour
 	{
 		WWWForm form = new WWWForm();
 		form.AddField("portal_id", GameState.instance.me.portalId);
-		// the Facebook stand-in knows no name for the player: the id stands for it
+		// the player's id stands for its name
 		form.AddField("name", GameState.instance.me.portalId);
 		form.AddField("friend_ids", string.Join(",", friends.Keys));
 		NetworkManager.callServerPost("ranking/join", form, (string res) => {
