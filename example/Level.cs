@@ -59,8 +59,7 @@ public static class Level
 			field.SetValue(menus, part);
 			if (part is Menu)
 			{
-				Animator animator = part.gameObject.AddComponent<Animator>();
-				animator.AddState("MenuHideAnimation", 0.25f, "onMenuClosed");
+				part.gameObject.AddComponent<Animator>().AddState("MenuHideAnimation", 0.25f, "onMenuClosed");
 			}
 			if (part is GachaResultMenu)
 				GachaResult((GachaResultMenu)part, prefabs);
@@ -234,8 +233,7 @@ public static class Level
 			lines.randomSeatString = new System.Collections.Generic.List<string> { "Irasshaimase!", "I'm starving!", "Sushi, please!" };
 			lines.randomStrings = new System.Collections.Generic.List<string> { "Yummy!", "More, more!", "Delicious!" };
 			lines.randomLeaveSeatString = new System.Collections.Generic.List<string> { "Gochisousama!", "I'm full!", "Thank you!" };
-			Button press = seat.AddComponent<Button>();
-			press.onClick.AddPersistentListener(target, "onCustomerPress");
+			seat.AddComponent<Button>().onClick.AddPersistentListener(target, "onCustomerPress");
 		}
 		return pieces;
 	}

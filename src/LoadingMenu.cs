@@ -64,8 +64,7 @@ public class LoadingMenu : Menu {
 	/// Korean has its own background; every other locale uses the English one.
 	/// </summary>
 	public override void updateLocale () {
-		LocaleConfigId localeConfigId = GameState.instance.me.localeConfigId;
-		switch (localeConfigId) {
+		switch (GameState.instance.me.localeConfigId) {
 		case LocaleConfigId.Korean:
 			GetComponent<RawImage>().texture=loadingScreenKOR;
 			break;

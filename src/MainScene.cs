@@ -70,14 +70,10 @@ public class MainScene : Scene
 	{
 		base.onSceneReady();
 
-		bool isGoToMainScene = false;
-
 		// Continues only when neither Calbevia nor Facebook is still initializing. Otherwise it
 		// does nothing, and the onLoadServerDataFunc registered in startScene can call it again
 		// later.
-		isGoToMainScene = (!GameState.instance.isInitializingCalbevia && (GameState.instance.fbState != FacebookState.IsInitializing));
-
-		if (isGoToMainScene) {
+		if (!GameState.instance.isInitializingCalbevia && (GameState.instance.fbState != FacebookState.IsInitializing)) {
 			// update resource panel
 			MenuManager.instance.updateCoinsAmountDisplay();
 			MenuManager.instance.updateDiamondAmountDisplay();
@@ -192,8 +188,7 @@ public class MainScene : Scene
 							MenuManager.instance.calbeviaRewardMenu.showMenu(AchievementConfigId.Empty);
 							GameState.instance.me.setHasAskedToSeeCalbeviaReward(true);
 						} else if(!GameState.instance.hasRequestedToShowVideoGacha && !GameState.instance.me.getFirstLoginVideoGachaShownToday()) {
-							bool canShow = this.displayConfirmShowVideoAdGetGacha(ConfirmMenuType.ConfirmFirstLoginShowVideoAdGetGacha);
-							if(canShow) {
+							if(this.displayConfirmShowVideoAdGetGacha(ConfirmMenuType.ConfirmFirstLoginShowVideoAdGetGacha)) {
 								// This is only set when the confirm was actually shown. If no ad
 								// is available, a later visit can try again.
 								GameState.instance.hasRequestedToShowVideoGacha = true;

@@ -364,7 +364,7 @@ public class MenuManager : MonoBehaviour
         
         // Version data is requested only while its state is NotRetrieved, but the update check
         // runs for every newly stacked menu.
-        if ((GameState.RetrieveVersionEnum)GameState.instance.retrieveVersionEnum == GameState.RetrieveVersionEnum.NotRetrieved)
+        if (GameState.instance.retrieveVersionEnum == GameState.RetrieveVersionEnum.NotRetrieved)
         {
             GameState.instance.RetrieveVersionData();
         }

@@ -67,8 +67,7 @@ public class MessagePanel : MonoBehaviour
 	
 	public void sendAgreeToHelpMessageCB(string res)
 	{
-		JSONNode json = JSON.Parse(res);
-		string error = NetworkManager.checkError(json);
+		string error = NetworkManager.checkError(JSON.Parse(res));
 		if (error != null)
 		{
 			MenuManager.instance.errorMenu.showMenu(ErrorMsgType.ServerError, error);
@@ -101,8 +100,7 @@ public class MessagePanel : MonoBehaviour
 		}
 		else if (GameState.instance.installedFriends.ContainsKey(messageData.friendId))
 		{
-			FBFriend friend = GameState.instance.installedFriends[messageData.friendId];
-			senderName = friend.name;
+			senderName = GameState.instance.installedFriends[messageData.friendId].name;
 			GameState.instance.getTexture(messageImage, GameState.instance.installedFriends[messageData.friendId].pictureURL, false);
 		}
 		
@@ -217,8 +215,7 @@ public class MessagePanel : MonoBehaviour
 	{
 		MenuManager.instance.messageMenu.scrollRect.enabled = true;
 		
-		JSONNode json = JSON.Parse(res);
-		string error = NetworkManager.checkError(json);
+		string error = NetworkManager.checkError(JSON.Parse(res));
 		
 		MenuManager.instance.blockerHideAll(false, true);
 		

@@ -86,7 +86,7 @@ public class NetworkManager : MonoBehaviour
     {
         if (resData["Error"] != null)
         {
-            return (String)resData["Msg"];
+            return resData["Msg"];
         }
         return null;
     }

@@ -214,8 +214,7 @@ public class NormalCustomerClass : MonoBehaviour {
 
 		while (toMoveDist > (comeInPosition.y - 2.5f) ) {
 			toMoveDist -= 0.1f;
-			Vector3 toMoveVect = new Vector3 (comeInPosition.x, toMoveDist, comeInPosition.z);
-			transform.position = toMoveVect;
+			transform.position = new Vector3 (comeInPosition.x, toMoveDist, comeInPosition.z);
 
 			// This local shadows the field. It falls from about 0.96 to 0, so alpha rises from
 			// about 0.04 to 1. The clamp absorbs float overshoot on the last step.
@@ -353,8 +352,7 @@ public class NormalCustomerClass : MonoBehaviour {
 
 		float counterDist = initialY;
 		while (counterDist <= (initialY + moveOutSeatDist)) {
-			Vector3 phVect = new Vector3 (gameObject.transform.position.x, counterDist, gameObject.transform.position.z);
-			gameObject.transform.position = phVect;
+			gameObject.transform.position = new Vector3 (gameObject.transform.position.x, counterDist, gameObject.transform.position.z);
 			counterDist += 0.2f;
             yield return new WaitForSeconds(speed);
         }

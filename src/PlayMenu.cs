@@ -197,8 +197,7 @@ public class PlayMenu : Menu
 			{
 				GameState.instance.me.setAbility(kvp.Key, kvp.Value - 1);
 				
-				AbilityConfig config = AbilityCollection.abilityConfigs[kvp.Key];
-				GameState.instance.me.setDiamond(GameState.instance.me.diamond + config.diamondCost);
+				GameState.instance.me.setDiamond(GameState.instance.me.diamond + AbilityCollection.abilityConfigs[kvp.Key].diamondCost);
 				saveData = true;
 			}
 		}

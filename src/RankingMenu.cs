@@ -56,8 +56,7 @@ public class RankingMenu : MonoBehaviour
 			}
 			else
 			{
-				GameObject newPanel = Instantiate(rankingPanelPrefab.gameObject);
-				rankingPanel = newPanel.GetComponent<RankingPanel>();
+				rankingPanel = Instantiate(rankingPanelPrefab.gameObject).GetComponent<RankingPanel>();
 				rankingPanel.transform.SetParent(rankingPanelContainer, false);
 			}
 			
@@ -85,7 +84,7 @@ public class RankingMenu : MonoBehaviour
 		//only applies for connected player
 		if (myRankingPanel != null)
 		{
-			float normalizedPos = (float) myRankingPanel.ranking / (float) GameState.instance.me.rankingSorted.Count;
+			float normalizedPos = (float) myRankingPanel.ranking / GameState.instance.me.rankingSorted.Count;
 			normalizedPos = 1f - normalizedPos;
 			
 			Canvas.ForceUpdateCanvases();
@@ -118,7 +117,6 @@ public class RankingMenu : MonoBehaviour
 	{
 		if (GameState.instance.me.rankingPortalId != "201")
 		{
-			int cacheDuration = GameUtil.currentTimestamp() - GameState.instance.me.rankingReceivedTime;
 			if (RankingManager.instance.tempRankingTimeLeft >= 0)
 			{
 				connectButton.SetActive(false);

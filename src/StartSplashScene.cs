@@ -53,7 +53,7 @@ public class StartSplashScene : Scene
 
 		IAPManager.instance.onBoughtFunc = null;
 
-		Calbevia.Instance.OnCloseFunc = new Calbevia.OnCalbeviaClose(onCalbeviaClose);
+		Calbevia.Instance.OnCloseFunc = onCalbeviaClose;
 		Calbevia.Instance.OnUserNotFoundErrorFunc = null;
 		Calbevia.Instance.OnNotifyCountUpdateFunc = null;
 	}
@@ -135,10 +135,8 @@ public class StartSplashScene : Scene
         this.playButtonText.text = Language.Get("PLAY");
         this.dataTransferButtonText.text = Language.Get("DATA_TRANSFER");
 
-		LocaleConfigId localeConfigId = GameState.instance.me.localeConfigId;
-
         // Only Korean gets its own logo; every other locale uses the English one.
-        switch (localeConfigId)
+        switch (GameState.instance.me.localeConfigId)
         {
 			case LocaleConfigId.Korean:
 				titleImage.GetComponent<RawImage>().texture = titleLogoKOR;

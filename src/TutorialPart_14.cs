@@ -78,8 +78,7 @@ public class TutorialPart_14 : TutorialPage
     /// </summary>
     void Update()
     {
-        GameObject[] swipeLines = GameObject.FindGameObjectsWithTag("SwipeLine");
-        foreach (GameObject go in swipeLines)
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("SwipeLine"))
         {
             if (go.GetComponent<SpriteRenderer>().sortingOrder != 1)
             {
@@ -109,9 +108,7 @@ public class TutorialPart_14 : TutorialPage
     {
         while (true)
         {
-            GameObject[] flyingSushi = GameObject.FindGameObjectsWithTag("FlyingSushi");
-            
-            if (flyingSushi.Length > 0)
+            if (GameObject.FindGameObjectsWithTag("FlyingSushi").Length > 0)
             {
                 // Sushi started moving
                 sushiSetToFly = true;

@@ -63,8 +63,7 @@ public class TutorialPart_18 : TutorialPage
 
     void Update()
     {
-        GameObject[] swipeLines = GameObject.FindGameObjectsWithTag("SwipeLine");
-        foreach (GameObject go in swipeLines)
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("SwipeLine"))
         {
             if (go.GetComponent<SpriteRenderer>().sortingOrder != 1)
             {

@@ -82,7 +82,7 @@ public class SocialTests : GameTest
 		screen = BackFromAGame();
 		Assert.Contains("menus: CalbeviaRewardMenu", screen);
 		Assert.DoesNotContain("[loginButton]", screen);
-		screen = Do("tap redeemButton");
+		Do("tap redeemButton");
 		Assert.Equal("calbevia: free gcoins", Engine.Printed.Last());
 		Assert.True(Calbevia.Instance.isOpen);
 	}
