@@ -61,14 +61,12 @@ public class PlayerData
 	public void setCoins(int value)
 	{
 		coins = value;
-		if (MenuManager.instance != null)
-			MenuManager.instance.updateCoinsAmountDisplay();
+		MenuManager.instance.updateCoinsAmountDisplay();
 	}
 	public void setDiamond(int value)
 	{
 		diamond = value;
-		if (MenuManager.instance != null)
-			MenuManager.instance.updateDiamondAmountDisplay();
+		MenuManager.instance.updateDiamondAmountDisplay();
 	}
 	public void setEnergy(int value) { energy = value; }
 	public void setIsAskRating(int value) { isAskRating = value; }
